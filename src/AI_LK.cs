@@ -112,12 +112,12 @@ namespace Diplomatie
                         if (deco == 5 || deco == 9 || deco == 13
                             || deco == 6 || deco == 10 || deco == 17)
                         {
-                            _D.interact(owner, NewPos, 3, -1);
+                            _D.interact(owner, NewPos, 3, -1, false);
                         }
                     }
                     if (deco == 6 && P.getDecoNb(owner, deco) > 10)
                     {
-                        _D.interact(owner, NewPos, 3, -1);
+                        _D.interact(owner, NewPos, 3, -1, false);
                     }
                     if (noEnoughLocalInfluence)
                     {
@@ -129,7 +129,7 @@ namespace Diplomatie
                             || (deco == 12 && _D.getMap().getInfluence(NewPos, owner) > 24)
                             || (deco == 16 && _D.getMap().getInfluence(NewPos, owner) > 48))
                         {
-                            _D.interact(owner, NewPos, 3, -1);
+                            _D.interact(owner, NewPos, 3, -1, false);
                         }
                     }
 
@@ -143,19 +143,19 @@ namespace Diplomatie
                     {
                         if (deco < 16)
                         {
-                            _D.interact(owner, NewPos, 0, 16);
+                            _D.interact(owner, NewPos, 0, 16, false);
                         }
                         if (deco < 12 && !Builded)
                         {
-                            _D.interact(owner, NewPos, 0, 12);
+                            _D.interact(owner, NewPos, 0, 12, false);
                         }
                         if (deco < 8 && !Builded)
                         {
-                            _D.interact(owner, NewPos, 0, 8);
+                            _D.interact(owner, NewPos, 0, 8, false);
                         }
                         if (deco < 4 && !Builded)
                         {
-                            _D.interact(owner, NewPos, 0, 4);
+                            _D.interact(owner, NewPos, 0, 4, false);
                         }
                     }
                     // Interior tiles with low influence get a resource building. Resource 3 is
@@ -167,15 +167,15 @@ namespace Diplomatie
                             if (M.getNearResource(NewPos, 3) != 0 &&
                                 (deco == -1 || deco == 17 || deco == 6 || deco == 10))
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 13);
+                                Builded = _D.interact(owner, NewPos, 0, 13, false);
                             }
                             else if (M.getNearResource(NewPos, 2) != 0 && (deco == -1 || deco == 17 || deco == 6))
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 9);
+                                Builded = _D.interact(owner, NewPos, 0, 9, false);
                             }
                             else if (M.getNearResource(NewPos, 1) != 0 && (deco == -1 || deco == 17))
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 5);
+                                Builded = _D.interact(owner, NewPos, 0, 5, false);
                             }
                         }
                         if (!Builded)
@@ -184,12 +184,12 @@ namespace Diplomatie
                             // than 300.
                             if (deco == -1 && P.getResource(owner, 1) > _D.getPrice(owner, NewPos, 0, 8).Y * 3 / 2)
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 17);
+                                Builded = _D.interact(owner, NewPos, 0, 17, false);
                             }
                             else if (deco == -1 && P.getResource(owner, 0) > _D.getPrice(owner, NewPos, 0, 4).Y * 3 / 2
                                                 && _D.getPlayer().getDecoNb(owner, 6) < 10)
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 6);
+                                Builded = _D.interact(owner, NewPos, 0, 6, false);
                             }
                         }
                         // At AI level 1 or above, a tile with more than 3 of a nearby resource
@@ -198,15 +198,15 @@ namespace Diplomatie
                         {
                             if (_D.getMap().getNearResource(NewPos, 3) > 3)
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 13);
+                                Builded = _D.interact(owner, NewPos, 0, 13, false);
                             }
                             else if (deco < 3 && _D.getMap().getNearResource(NewPos, 2) > 3)
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 9);
+                                Builded = _D.interact(owner, NewPos, 0, 9, false);
                             }
                             else if (deco < 2 && _D.getMap().getNearResource(NewPos, 1) > 3)
                             {
-                                Builded = _D.interact(owner, NewPos, 0, 5);
+                                Builded = _D.interact(owner, NewPos, 0, 5, false);
                             }
                         }
                     }
@@ -219,7 +219,7 @@ namespace Diplomatie
                             || _D.getMap().getNearResource(NewPos, 3) != 0
                             || M.onBorder(NewPos, owner, true))
                         {
-                            _D.interact(owner, NewPos, 2, 1);
+                            _D.interact(owner, NewPos, 2, 1, false);
                         }
                     }
                 }

@@ -192,7 +192,7 @@ internal class Data_DS : Data_EX {
     }
     protected override Boolean addPlayer(int player){
         Point size = this.getMap().getSize();
-        int rand = this.getRandom();
+        Random rand = this.getRandom();
         int i = 0;
         Point posp = default (Point);
         posp = this.getRandomPos(false, false, false);

@@ -85,14 +85,14 @@ namespace Diplomatie
             // cursor, otherwise from the hovered tile to its aim, otherwise it is cleared.
             if (_D.getMap().inBorder(_D.getCursorCase()))
             {
-                Point pos = _D.getCursorCase();
+                Point cursorPos = _D.getCursorCase();
                 if (_D.getSelect().X != -1 && _D.getMap().getUnit(_D.getSelect()).Y != 0)
                 {
-                    _D.getAI().setPath(_D.getSelect(), pos);
+                    _D.getAI().setPath(_D.getSelect(), cursorPos);
                 }
-                else if (_D.getMap().getAim(pos).X != -1)
+                else if (_D.getMap().getAim(cursorPos).X != -1)
                 {
-                    _D.getAI().setPath(pos, _D.getMap().getAim(pos));
+                    _D.getAI().setPath(cursorPos, _D.getMap().getAim(cursorPos));
                 }
                 else
                 {

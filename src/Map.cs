@@ -1,4 +1,5 @@
 using System;
+using DataType;
 using Microsoft.Xna.Framework;
 
 namespace Diplomatie {

@@ -23,7 +23,7 @@ internal class Map_LS : Map_EX{
         bool ret = false;
         Point posNb;
         int neighbor;
-        for (neighbor = 0; neighbor < Map_EX._DirectionNb; neighbor++){
+        for (neighbor = 0; neighbor < _DirectionNb; neighbor++){
             posNb = getNeighbor(pos, neighbor);
             if (posNb.X == -1 || (this._D.getGameKind() == 0 && this.getGround(posNb) == 0)){
                 ret = true;

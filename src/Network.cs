@@ -225,7 +225,7 @@ namespace Diplomatie
 				}
 				else if(_G.getMenu().inMenu()) // dans un menu
 				{
-					_G.getMenu().setPage((int)Menu.Page.Multijoueurs); // Menu multijoueurs
+					_G.getMenu().setPage(1); // Menu multijoueurs
 					reset(true); // fin du réseau
 					_Us = 0;
 				}
