@@ -79,6 +79,7 @@ internal class Data_DS : Data_EX {
         this.setPlayer(new Point(3,7), 5);
         this.setPlayer(new Point(2,7), 5);
         this.setPlayer(new Point(2,8), 5);
+        this.getPlayer().newTurn();
     }
 		
     public override void setPlayer(Point pos, int player){    

@@ -8,15 +8,14 @@ namespace Diplomatie {
 
 		public override void reset() {
 			base.reset();
-			// Gives each player 20 card slots, with -1 marking an empty slot. newTurn runs after
-			// this so that updateResource can fill them.
+			// Gives each player 20 card slots, with -1 marking an empty slot. The hand is dealt
+			// once the players exist (Data_DS.setCampaign).
 			_Card = new int[getMax(), 20];
 			for(int i = 0; i < getMax(); i++) {
 				for(int j = 0; j < 20; j++) {
 					_Card[i, j] = -1;
 				}
 			}
-			newTurn();
 		}
 
 		internal override bool isAlive(int num) {

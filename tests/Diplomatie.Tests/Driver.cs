@@ -69,6 +69,15 @@ namespace Diplomatie.Tests
 			Click((int)(pos.X + size.X / 2), (int)(pos.Y + size.Y / 2));
 		}
 
+		/// <summary>Clicks the middle of map cell (x, y), placed as Graphic.drawMap draws it.</summary>
+		internal void ClickCell(int x, int y, bool right = false)
+		{
+			Vector2 cs = D.getCaseSize(), start = G.getWindow().getStart();
+			Rectangle area = G.getGameArea();
+			float row = y % 2 == 0 ? cs.X / 2 : 0;
+			Click((int)(area.X + x * cs.X - start.X + row + cs.X / 2), (int)(area.Y + y * cs.Y - start.Y + cs.Y / 2), right);
+		}
+
 		public void Dispose()
 		{
 			G.Dispose();
