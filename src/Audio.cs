@@ -35,7 +35,7 @@ namespace Diplomatie
 			_Sound = new SoundEffect[10];
        	}
 
-		virtual public void load(ContentManager content){}// On charge les sons et musiques (à appeler dans LoadContent())
+		virtual public void load(ContentManager content){addSound(content, "music/sound/click");}// On charge les sons et musiques (à appeler dans LoadContent())
 		
 		protected void addSound(ContentManager content, String s)
 		{

@@ -27,14 +27,12 @@ namespace Diplomatie
 
         private void getPath()
         {
-            _Path = Assembly.GetExecutingAssembly().GetName().CodeBase;
+            _Path = Assembly.GetExecutingAssembly().Location;
             _Path = Path.GetDirectoryName(_Path);
-            int length = _Path.Length;
-            _Path = _Path.Substring(6, length - 6);
         }
         private string getFilename()
         {
-            return _Path + "\\Content\\" + _G.getName() + ".sav";
+            return Path.Combine(_Path, "Content", _G.getName() + ".sav");
         }
         
         internal bool load()

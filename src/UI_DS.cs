@@ -61,9 +61,9 @@ namespace Diplomatie
         }
         internal override void checkPagePress()
         {
-            base.checkPagePress();
             Menu menu = _G.getMenu();
             int page = menu.getPage();
+            base.checkPagePress();
             int btn  = menu.getButton();
             if(page == 11)
                 if(btn == 1 && check("A", true, true))

@@ -111,9 +111,9 @@ namespace Diplomatie
 		{
 			int us = _G.getNetwork().getUs();
 
-			base.checkPagePress();
 			Menu M = _G.getMenu();
 			int P = M.getPage();
+			base.checkPagePress();
 
 			int B = M.getButton();
 

@@ -83,9 +83,9 @@ namespace Diplomatie {
 		/// Runs the base page handling first, then the extra buttons for this layer.
 		/// </summary>
 		internal override void checkPagePress() {
-			base.checkPagePress();
 			Menu Me = _G.getMenu();
 			int page = Me.getPage();
+			base.checkPagePress();
 			int button = Me.getButton();
 			int us = _G.getNetwork().getUs();
 
