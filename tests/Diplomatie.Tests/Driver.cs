@@ -23,6 +23,10 @@ namespace Diplomatie.Tests
 
 		internal Driver(Game game)
 		{
+			// A disposed Game closes MonoGame's OpenAL controller but leaves SoundEffect marked as
+			// initialised, so the next game's sounds would find none: mark it not initialised.
+			FieldInfo sound = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+			sound.SetValue(null, Enum.ToObject(sound.FieldType, 0));
 			G = game;
 			G.FirstInit();
 			G.RunOneFrame();
@@ -60,6 +64,20 @@ namespace Diplomatie.Tests
 			Frames(1);
 			Button("mouseup", button);
 			Frames(1);
+		}
+
+		/// <summary>
+		/// Turns the real mouse wheel one step (X buttons 4 and 5) and runs two frames. The X server
+		/// sends the wheel only to a window under the pointer, so the window is shown first, as
+		/// Game.Run does and RunOneFrame does not.
+		/// </summary>
+		internal void Wheel(bool up)
+		{
+			Type sdlWindow = typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Sdl+Window");
+			((Delegate)sdlWindow.GetField("Show").GetValue(null)).DynamicInvoke(G.Window.Handle);
+			Frames(1);
+			Button("click", up ? 4 : 5);
+			Frames(2);
 		}
 
 		/// <summary>Clicks the middle of button num of the current page.</summary>
