@@ -238,7 +238,7 @@ namespace Diplomatie
         /// Build codes 1 to 3 are resources and only act here on removal, since gatherers count
         /// them when the gatherer is placed. From 4 up, a code divisible by 4 is a tower of level
         /// build/4 - 1 (4 gives 0, 16 gives 3), and a code with remainder 1 is a gatherer of level
-        /// build/4 (5, 9 and 13 give 1, 2 and 3).
+        /// build/4 (5, 9 and 13 give 1, 2 and 3); 17, the farm, only counts itself.
         /// </summary>
         public override void updateEffect(Point pos, int player, int build, bool add)
         {
@@ -258,7 +258,7 @@ namespace Diplomatie
                     {
                         updateTowerEffect(pos, player, add, build / 4 - 1);
                     }
-                    else if (build % 4 == 1)
+                    else if (build % 4 == 1 && build < 17)
                     {
                         updateGathererEffect(pos, player, add, build / 4);
                     }

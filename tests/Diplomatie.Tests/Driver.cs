@@ -57,8 +57,14 @@ namespace Diplomatie.Tests
 			Mouse.SetPosition(x, y);
 			Frames(1);
 			Button("mousedown", button);
-			Frames(1);
-			Button("mouseup", button);
+			try
+			{
+				Frames(1);
+			}
+			finally
+			{
+				Button("mouseup", button); // a throwing frame must not leave the button down
+			}
 			Frames(1);
 		}
 
@@ -67,6 +73,48 @@ namespace Diplomatie.Tests
 		{
 			Vector2 pos = Menu.getButtonPos(num), size = Menu.getButtonSize(num);
 			Click((int)(pos.X + size.X / 2), (int)(pos.Y + size.Y / 2));
+		}
+
+		/// <summary>
+		/// The screen point of map cell (x, y) as Graphic.drawMap draws it (even rows half a case
+		/// right); a cell out of view is first centred by a click on the minimap, as a player would.
+		/// </summary>
+		internal Point ShowCell(int x, int y)
+		{
+			for (int pass = 0; ; pass++)
+			{
+				Vector2 cs = D.getCaseSize(), start = G.getWindow().getStart();
+				Rectangle area = G.getGameArea();
+				Point p = new Point((int)(area.X + (x + 0.5f) * cs.X + (y % 2 == 0 ? cs.X / 2 : 0) - start.X),
+					(int)(area.Y + (y + 0.5f) * cs.Y + cs.Y / 6 - start.Y));
+				if (pass > 0 || (G.inGameArea(p) && p.X > 8 && p.X < 792 && p.Y < 460))
+					return p;
+				float scale = 120f / D.getMap().getSize().X;
+				Vector2 mini = G.getMiniMapPos();
+				Click((int)(mini.X + (x + 0.5f) * scale), (int)(mini.Y + (y + 0.5f) * scale));
+			}
+		}
+
+		/// <summary>Clicks map cell (x, y), see ShowCell.</summary>
+		internal void ClickCell(int x, int y, bool right = false)
+		{
+			Point p = ShowCell(x, y);
+			Click(p.X, p.Y, right);
+		}
+
+		/// <summary>Moves the mouse over map cell (x, y) for one frame, see ShowCell.</summary>
+		internal void HoverCell(int x, int y)
+		{
+			Point p = ShowCell(x, y);
+			Mouse.SetPosition(p.X, p.Y);
+			Frames(1);
+		}
+
+		/// <summary>Right-clicks through the open dialogues, as a player reads them.</summary>
+		internal void ReadDialogues()
+		{
+			for (int i = 0; i < 20 && !G.getText().noDialogue(); i++)
+				Click(400, 300, right: true);
 		}
 
 		public void Dispose()
