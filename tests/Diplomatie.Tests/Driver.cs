@@ -77,7 +77,8 @@ namespace Diplomatie.Tests
 
 		/// <summary>
 		/// The screen point of map cell (x, y) as Graphic.drawMap draws it (even rows half a case
-		/// right); a cell out of view is first centred by a click on the minimap, as a player would.
+		/// right) and Data.getCaseFromPos reads it (a sixth of a case down); a cell out of view is
+		/// first centred by a click on the minimap, as a player would.
 		/// </summary>
 		internal Point ShowCell(int x, int y)
 		{
