@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -21,8 +22,12 @@ namespace Diplomatie.Tests
 
 		internal readonly Game G;
 
-		internal Driver(Game game)
+		/// <summary>Starts the game; unless keepSave, the saves beside the test program go first.</summary>
+		internal Driver(Game game, bool keepSave = false)
 		{
+			if (!keepSave)
+				foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Content"), "*.sav"))
+					File.Delete(f);
 			// A disposed Game closes MonoGame's OpenAL controller but leaves SoundEffect marked as
 			// initialised, so the next game's sounds would find none: mark it not initialised.
 			FieldInfo sound = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);

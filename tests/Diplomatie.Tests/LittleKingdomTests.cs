@@ -291,7 +291,6 @@ namespace Diplomatie.Tests
 				Assert.True(d.Menu.hasWin());
 				Assert.Equal(10, d.Menu.getPage());
 				Assert.Equal(1, d.G.getText().getActual());
-				// Storage.save does not reach a file here (issue 6); the progress is in Menu.
 				Assert.Equal(1, d.Menu.getCampaign(0));
 				Quit(d);
 				d.ClickButton(0);

@@ -10,22 +10,11 @@ namespace Diplomatie.Tests
 {
 	/// <summary>
 	/// The pages and controls of the shared classes (Menu, UI, Storage, Audio, Window), played in
-	/// each game and in the bare Game. Each test deletes the saves it wrote beside the test program.
+	/// each game and in the bare Game.
 	/// </summary>
-	public class SharedScreensTests : IDisposable
+	public class SharedScreensTests
 	{
 		static readonly string ContentDir = Path.Combine(AppContext.BaseDirectory, "Content");
-
-		public SharedScreensTests()
-		{
-			Dispose();
-		}
-
-		public void Dispose()
-		{
-			foreach (string f in Directory.GetFiles(ContentDir, "*.sav"))
-				File.Delete(f);
-		}
 
 		/// <summary>From the main menu to page 5 (campaign), then OK to play, dialogues closed.</summary>
 		static void Play(Driver d, bool closeDialogues)
@@ -93,7 +82,7 @@ namespace Diplomatie.Tests
 				d.Frames(10);
 				Assert.True(d.Menu.hasWin());
 			}
-			using (Driver d = new Driver(new Game_LK()))
+			using (Driver d = new Driver(new Game_LK(), keepSave: true))
 			{
 				Assert.Equal(1, d.Menu.getCampaign(0));
 				d.Click(400, 300);
@@ -104,7 +93,7 @@ namespace Diplomatie.Tests
 				d.ClickButton(4);
 				ClickScaled(d, 0);
 			}
-			using (Driver d = new Driver(new Game_LK()))
+			using (Driver d = new Driver(new Game_LK(), keepSave: true))
 			{
 				Assert.Equal(4, d.G.getAudio().getMusicVolume());
 				Assert.Equal(4, d.G.getAudio().getSoundVolume());
