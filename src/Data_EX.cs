@@ -41,9 +41,8 @@ namespace Diplomatie{
 
 					bool done = false;
 					Point priac = getPrice(player, pos, action, kind);
-					int income = getPlayer().getResource(player, priac.X);
 					int owner = getMap().getOwner(pos);
-					if (priac.X != -1 && income >= priac.Y) {
+					if (priac.X != -1 && getPlayer().getResource(player, priac.X) >= priac.Y) {
 
 							if (isPosOk(player, pos, action, kind) || forced) {
 									// Action 0 builds, 1 recruits, 2 terraforms to ground 1 and 3

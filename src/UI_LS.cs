@@ -80,12 +80,12 @@ namespace Diplomatie {
 		}
 
 		/// <summary>
-		/// Runs the base page handling first, then the extra buttons for this layer.
+		/// Runs the base page handling first, then the extra buttons of the page the click was on.
 		/// </summary>
 		internal override void checkPagePress() {
-			base.checkPagePress();
 			Menu Me = _G.getMenu();
 			int page = Me.getPage();
+			base.checkPagePress();
 			int button = Me.getButton();
 			int us = _G.getNetwork().getUs();
 
