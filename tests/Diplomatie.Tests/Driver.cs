@@ -69,6 +69,18 @@ namespace Diplomatie.Tests
 			Click((int)(pos.X + size.X / 2), (int)(pos.Y + size.Y / 2));
 		}
 
+		/// <summary>Centres the view on map case (x, y), as a click on the minimap does, then clicks
+		/// the middle of the case where Graphic.drawMap draws it (even rows half a case right).</summary>
+		internal void ClickCase(int x, int y)
+		{
+			Vector2 c = D.getCaseSize();
+			G.getWindow().setPos(new Vector2(x * c.X, y * c.Y));
+			Vector2 s = G.getWindow().getStart();
+			Rectangle a = G.getGameArea();
+			float bonus = y % 2 == 0 ? c.X / 2 : 0;
+			Click((int)(a.X + x * c.X - s.X + bonus + c.X / 2), (int)(a.Y + y * c.Y - s.Y + c.Y / 2));
+		}
+
 		public void Dispose()
 		{
 			G.Dispose();
