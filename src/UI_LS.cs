@@ -80,7 +80,7 @@ namespace Diplomatie {
 		}
 
 		/// <summary>
-		/// Runs the base page handling first, then the extra buttons for this layer.
+		/// Runs the base page handling first, then the extra buttons of the page the click was on.
 		/// </summary>
 		internal override void checkPagePress() {
 			Menu Me = _G.getMenu();
