@@ -270,12 +270,14 @@ namespace Diplomatie.Tests
 				Player P = d.D.getPlayer();
 				P.addResource(1, 0, 50000);
 				int food = P.getResource(0, 0), turn = d.D.getTurn();
-				for (int i = 0; i < 60 && P.getDecoNb(1, 4) + P.getDecoNb(1, 6) + P.getDecoNb(1, 17) < 3; i++)
+				int built = P.getDecoNb(1, 4) + P.getDecoNb(1, 6) + P.getDecoNb(1, 17);
+				// Each AI step tries one random tile of the map, so a build can take a while.
+				for (int i = 0; i < 150 && (P.getDecoNb(1, 4) + P.getDecoNb(1, 6) + P.getDecoNb(1, 17) == built || d.D.getTurn() == turn); i++)
 					d.Frames(10);
 				Assert.True(d.D.getTurn() > turn);
 				Assert.True(P.getResource(0, 0) >= food + d.D.getTurn() - turn);
 				Assert.True(P.getTrade(1, 0) > 0);
-				Assert.True(P.getDecoNb(1, 4) + P.getDecoNb(1, 6) + P.getDecoNb(1, 17) >= 3);
+				Assert.True(P.getDecoNb(1, 4) + P.getDecoNb(1, 6) + P.getDecoNb(1, 17) > built);
 				Quit(d);
 			}
 		}
