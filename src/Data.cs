@@ -173,7 +173,8 @@ namespace Diplomatie {
             if (_AILevel == 3) {
                 _AILevel = 0;
             }
-            _G.getNetwork().sendParam();
+            if (_G.getNetwork().isServer())
+                _G.getNetwork().sendParam();
 
         }
 

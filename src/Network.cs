@@ -102,7 +102,6 @@ namespace Diplomatie
 		public void setClient()
 		{
 			_G.getNetwork().reset(true);
-			_Us = -1;
 			_Client = new NetClient(config);
 			_Client.Start();
 			_Client.DiscoverLocalPeers(14242);
@@ -193,6 +192,7 @@ namespace Diplomatie
 			case NetIncomingMessageType.DiscoveryResponse:
 				if(isClient())
 				{
+					_Us = -1;
 					_Client.Connect(msg.SenderEndPoint);
 					_D.resetWorld(4);
 				}

@@ -118,7 +118,8 @@ namespace Diplomatie
             
             // Team changes are pushed to the network right away so other players see the same
             // setup.
-            _G.getNetwork().sendParam();
+            if (_G.getNetwork().isServer())
+                _G.getNetwork().sendParam();
         }
 
         /// <summary>

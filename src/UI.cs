@@ -211,7 +211,10 @@ namespace Diplomatie {
 
 					case 1: {
 						if(check("A", true, true)) {
-							if(button == 0) {_D.resetWorld(0);}
+							if(button == 0) {
+								_G.getNetwork().reset(true);
+								_D.resetWorld(0);
+							}
 							if(button == 1) {Me.setPage(2);}
 							if(button == 2) {Me.setPage(3);}
 							if(button == 3) {Me.setPage(4);}
