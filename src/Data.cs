@@ -165,8 +165,8 @@ namespace Diplomatie {
         }
 
         /// <summary>
-        /// Cycles 0, 1, 2 and back to 0, then sends the parameters so every peer uses the same
-        /// level.
+        /// Cycles 0, 1, 2 and back to 0, then the host sends the parameters so every peer uses the
+        /// same level.
         /// </summary>
         internal void changeAI() {
             _AILevel++;
