@@ -38,7 +38,8 @@ namespace Diplomatie.Tests
 				}
 				Client.ClickButton(6);
 				Pump(() => Client.Menu.getPage() == 6 && Client.G.getNetwork().getUs() != -1
-					&& Host.G.getNetwork().getPlayerNb() == 2 && Client.D.getAILevel() == Host.D.getAILevel());
+					&& Host.G.getNetwork().getPlayerNb() == 2 && Client.D.getAILevel() == Host.D.getAILevel()
+					&& SameMap(Host.D, Client.D));
 			}
 
 			internal void Pump(Func<bool> done)
@@ -132,7 +133,6 @@ namespace Diplomatie.Tests
 				lan.Join(false);
 				Assert.True(lan.Host.G.getNetwork().isServer());
 				Assert.Equal(5, lan.Host.Menu.getPage());
-				Assert.True(SameMap(lan.Host.D, lan.Client.D));
 
 				lan.Host.ClickButton(9); // Open land
 				lan.Host.ClickButton(10); // 3 players -> 4
