@@ -173,11 +173,7 @@ namespace Diplomatie.Tests
 				d.Click(400, 400, right: true);
 				Assert.True(d.G.getText().noDialogue());
 				Assert.Equal("Quit", d.Menu.getButtonText(2));
-				d.ClickButton(2);
-				Assert.Equal(9, d.Menu.getPage());
-				d.Click(400, 300);
-				Assert.Equal(1, d.Menu.getPage());
-				Assert.True(d.Menu.inMenu());
+				d.QuitThroughScores();
 			}
 		}
 

@@ -91,6 +91,16 @@ namespace Diplomatie.Tests
 			Frames(2);
 		}
 
+		/// <summary>Quit on the pause page: the score page 9, then a click to the main menu.</summary>
+		internal void QuitThroughScores()
+		{
+			ClickButton(2);
+			Assert.Equal(9, Menu.getPage());
+			Click(400, 300);
+			Assert.Equal(1, Menu.getPage());
+			Assert.True(Menu.inMenu());
+		}
+
 		/// <summary>Clicks the middle of button num of the current page.</summary>
 		internal void ClickButton(int num)
 		{

@@ -93,11 +93,7 @@ namespace Diplomatie.Tests
 			d.ReadDialogues();
 			if (d.Menu.getPage() != 10)
 				d.ClickButton(0);
-			d.ClickButton(2);
-			Assert.Equal(9, d.Menu.getPage());
-			d.Click(400, 300);
-			Assert.Equal(1, d.Menu.getPage());
-			Assert.True(d.Menu.inMenu());
+			d.QuitThroughScores();
 		}
 
 		[Fact]

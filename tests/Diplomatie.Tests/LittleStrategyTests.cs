@@ -24,20 +24,13 @@ namespace Diplomatie.Tests
 			d.Menu.setCampaign(1, num);
 			d.ClickButton(7);
 			d.ClickButton(0);
-			Dismiss(d);
-		}
-
-		/// <summary>Right clicks through the queued dialogues.</summary>
-		static void Dismiss(Driver d)
-		{
-			for (int i = 0; i < 10 && d.G.getText().getActual() != -1; i++)
-				d.Click(400, 300, right: true);
+			d.ReadDialogues();
 		}
 
 		static void EndTurn(Driver d)
 		{
 			d.ClickButton(1);
-			Dismiss(d);
+			d.ReadDialogues();
 		}
 
 		static int Gold(Driver d)
@@ -238,12 +231,8 @@ namespace Diplomatie.Tests
 				Assert.True(d.Menu.hasWin());
 				Assert.Equal(14, d.G.getText().getActual());
 				Assert.Equal(1, d.Menu.getCampaign(1));
-				Dismiss(d);
-				d.ClickButton(2);
-				Assert.Equal(9, d.Menu.getPage());
-				d.Click(400, 300);
-				Assert.Equal(1, d.Menu.getPage());
-				Assert.True(d.Menu.inMenu());
+				d.ReadDialogues();
+				d.QuitThroughScores();
 			}
 		}
 

@@ -23,8 +23,8 @@ namespace Diplomatie.Tests
 			d.ClickButton(0);
 			if (d.Menu.getPage() == 5)
 				d.ClickButton(0);
-			for (int i = 0; i < 20 && closeDialogues && !d.G.getText().noDialogue(); i++)
-				d.Click(400, 300, right: true);
+			if (closeDialogues)
+				d.ReadDialogues();
 			Assert.Equal(11, d.Menu.getPage());
 		}
 
@@ -152,11 +152,7 @@ namespace Diplomatie.Tests
 				// Resume did not also press page 11's first build button.
 				Assert.Equal(-1, d.D.getSelect().X);
 				d.ClickButton(0);
-				d.ClickButton(2);
-				Assert.Equal(9, d.Menu.getPage());
-				d.Click(400, 300);
-				Assert.Equal(1, d.Menu.getPage());
-				Assert.True(d.Menu.inMenu());
+				d.QuitThroughScores();
 			}
 		}
 
