@@ -101,11 +101,11 @@ namespace Diplomatie.Tests
 			Assert.True(Menu.inMenu());
 		}
 
-		/// <summary>Clicks the middle of button num of the current page.</summary>
+		/// <summary>Clicks the middle of button num of the current page, at the game's resolution.</summary>
 		internal void ClickButton(int num)
 		{
-			Vector2 pos = Menu.getButtonPos(num), size = Menu.getButtonSize(num);
-			Click((int)(pos.X + size.X / 2), (int)(pos.Y + size.Y / 2));
+			Vector2 pos = Menu.getButtonPos(num) + Menu.getButtonSize(num) / 2;
+			Click((int)(pos.X * G.getScale()), (int)(pos.Y * G.getScale()));
 		}
 
 		/// <summary>

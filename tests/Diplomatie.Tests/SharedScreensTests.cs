@@ -28,13 +28,6 @@ namespace Diplomatie.Tests
 			Assert.Equal(11, d.Menu.getPage());
 		}
 
-		/// <summary>Clicks button num of the current page at the game's resolution.</summary>
-		static void ClickScaled(Driver d, int num)
-		{
-			Vector2 pos = d.Menu.getButtonPos(num) + d.Menu.getButtonSize(num) / 2;
-			d.Click((int)(pos.X * d.G.getScale()), (int)(pos.Y * d.G.getScale()));
-		}
-
 		[Fact]
 		public void OptionsStepVolumesToggleFullScreenChangeResolutionAndBackSaves()
 		{
@@ -61,7 +54,7 @@ namespace Diplomatie.Tests
 				d.ClickButton(4);
 				Assert.Equal(new Point(640, 480), d.G.getResolution());
 				Assert.Equal(640, d.G.GraphicsDevice.PresentationParameters.BackBufferWidth);
-				ClickScaled(d, 0);
+				d.ClickButton(0);
 				Assert.Equal(1, d.Menu.getPage());
 				Assert.True(File.Exists(Path.Combine(ContentDir, "Empty.sav")));
 			}
@@ -91,7 +84,7 @@ namespace Diplomatie.Tests
 				d.ClickButton(2);
 				d.ClickButton(3);
 				d.ClickButton(4);
-				ClickScaled(d, 0);
+				d.ClickButton(0);
 			}
 			using (Driver d = new Driver(new Game_LK(), keepSave: true))
 			{
