@@ -316,9 +316,8 @@ namespace Diplomatie
                     }
                 }
             }
-            // New cases are appended with no bound check here; setPath stops once the list is
-            // full.
-            if (found == false)
+            // New cases are appended while the list has room; setPath stops once it is full.
+            if (found == false && _ListToDoNb < _Max)
             {
                 _Path[pos.X, pos.Y] = pas;
                 _List[_ListToDoNb] = pos;
@@ -463,10 +462,12 @@ namespace Diplomatie
                     if (neighpath == path + 1)
                     {
                         bool ret = _D.getMap().move(pos, neigh);                      
-                        // When the move fails or the troop reaches its target the aim is cleared,
-                        // so a new one is chosen next turn.
-                        if (ret == false || neigh == aim)
-                        { _D.getMap().setAim(aim, new Point(-1, -1)); }
+                        // When the move fails with units left to move, or the troop reaches its
+                        // target, the aim is cleared on the case the troop stands on, so a new one
+                        // is chosen next turn. A troop that has moved this turn keeps its aim.
+                        if ((ret == false && _D.getMap().getMoved(pos) < _D.getMap().getUnit(pos).Y)
+                            || (ret && neigh == aim))
+                        { _D.getMap().setAim(ret ? aim : pos, new Point(-1, -1)); }
                     }
                 }
             }

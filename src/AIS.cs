@@ -21,7 +21,7 @@ namespace Diplomatie
 
             for (int x = 0; x < size.X; x++)
             {
-                for(int y = 0; y < size.X; y++)
+                for(int y = 0; y < size.Y; y++)
                 {
                     Point Pos = new Point(x, y);
                     // Units already moved this turn are left out; tiles owned by the hero are

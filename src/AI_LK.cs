@@ -135,27 +135,27 @@ namespace Diplomatie
 
                     // Re-read because the clearing steps above may have changed the tile.
                     deco = _D.getMap().getDeco(NewPos);
-                    // Builded is not updated in the border block, so every tier above the current
-                    // decoration is requested there, highest first.
+                    // Tiers above the current decoration are requested highest first, until one is
+                    // built.
                     bool Builded = false;
                     if ((M.onBorder(NewPos, owner, true) && (deco == -1 || deco > 3))
                         || deco == 4 || deco == 8 || deco == 12)
                     {
                         if (deco < 16)
                         {
-                            _D.interact(owner, NewPos, 0, 16, false);
+                            Builded = _D.interact(owner, NewPos, 0, 16, false);
                         }
                         if (deco < 12 && !Builded)
                         {
-                            _D.interact(owner, NewPos, 0, 12, false);
+                            Builded = _D.interact(owner, NewPos, 0, 12, false);
                         }
                         if (deco < 8 && !Builded)
                         {
-                            _D.interact(owner, NewPos, 0, 8, false);
+                            Builded = _D.interact(owner, NewPos, 0, 8, false);
                         }
                         if (deco < 4 && !Builded)
                         {
-                            _D.interact(owner, NewPos, 0, 4, false);
+                            Builded = _D.interact(owner, NewPos, 0, 4, false);
                         }
                     }
                     // Interior tiles with low influence get a resource building. Resource 3 is

@@ -187,7 +187,8 @@ namespace Diplomatie {
         }
 
         /// <summary>
-        /// Draws random cells until isFree accepts one, and gives (-1,-1) after 1000 retries.
+        /// Draws random cells until isFree accepts one, and gives (-1,-1) when 1000 retries found
+        /// none.
         /// </summary>
         internal Point getRandomPos(bool water, bool owner, bool building) {
             int i = 0;
@@ -196,7 +197,7 @@ namespace Diplomatie {
                 mypos = new Point(_Random.Next(getMap().getSize().X), _Random.Next(getMap().getSize().Y));
                 i++;
             }
-            if (i == 1000)
+            if (i == 1000 && !getMap().isFree(mypos, water, owner, building))
                 return new Point(-1, -1);
             return mypos;
         }
@@ -517,11 +518,20 @@ namespace Diplomatie {
             bool done = false;
             // The price is (resource index, amount); an index of -1 means the action is refused.
             Point priac = getPrice(player, pos, action, kind);
-            int income = getPlayer().getResource(player, priac.X);
             int owner = getMap().getOwner(pos);
-            if (priac.X != -1 && income >= priac.Y) {
+            if (priac.X != -1 && getPlayer().getResource(player, priac.X) >= priac.Y) {
 
                 if (isPosOk(player, pos, action, kind) || forced) {
+                    // Action 0 builds, 1 recruits, 2 terraforms to ground 1 and 3 destroys; only
+                    // an action that was done is sent and charged.
+                    if (action == 0)
+                        done = build(player, pos, kind);
+                    if (action == 1)
+                        done = recruit(player, pos, kind);
+                    if (action == 2)
+                        done = terraform(pos, 1);
+                    if (action == 3)
+                        done = destroy(pos);
                     if (done) {
                         if (_G.getNetwork().isServer() || _G.getNetwork().getUs() == player)
                             _G.getNetwork().sendInteract(player, pos, action, kind);

@@ -163,7 +163,8 @@ namespace Diplomatie
         protected override void Draw(GameTime gameTime)
         {
             //affichage du jeu
-            batch = new SpriteBatch(GraphicsDevice);
+            if (batch == null)
+                batch = new SpriteBatch(GraphicsDevice);
             DrawSlave draw = DDraw.getDrawSlave();
             draw.begin(batch);
             if (inMenu)//on alterne les affichages de menu et de in game

@@ -48,10 +48,7 @@ namespace Diplomatie{
 		}
 		private void setOldState(){
 			mouseOld = mouseNew;
-			// The keyboard is read again here rather than copied from keyNew, so a key that goes
-			// down between the two reads is stored as already held and never shows up as a new
-			// press.
-			keyOld   = Keyboard.GetState();
+			keyOld   = keyNew;
 		}
 		
 		/// <summary>

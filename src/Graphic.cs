@@ -501,6 +501,10 @@ namespace Diplomatie
         private void generateHistory()
         {
             // Builds an 800x200 chart of power share over time, stored row-major as x + y * 800.
+            if (_MiniMap != null)
+            {
+                _MiniMap.Dispose();
+            }
             _MiniMap = new Texture2D(_G.getGraphicDevice(), 800, 200);
             Map map = _D.getMap();
 
@@ -818,6 +822,10 @@ namespace Diplomatie
         // Generate Mini Map
         public void generateMiniMap(int miniSize)
         {   
+            if (_MiniMap != null)
+            {
+                _MiniMap.Dispose();
+            }
             _MiniMap = new Texture2D(_G.getGraphicDevice(), miniSize, miniSize);
 
             Map map = _D.getMap();
@@ -829,9 +837,9 @@ namespace Diplomatie
             Point startMap, endMap;
             startMap = _G.getWindow().getStartCase();
             endMap = _G.getWindow().getEndCase();
-            // The view rectangle is doubled to texel units when the map width is under 36, while
-            // drawMiniMap doubles the texture size when the width is under 32.
-            if (map.getSize().X < 36)
+            // The view rectangle is doubled to texel units when the map width is under 32, as
+            // drawMiniMap doubles the texture size then.
+            if (map.getSize().X < 32)
             {
                 startMap = new Point(startMap.X * 2, startMap.Y * 2);
                 endMap = new Point(endMap.X * 2, endMap.Y * 2);
@@ -978,6 +986,7 @@ namespace Diplomatie
         // Draw Page Welcome
         internal void drawPageWelcome()
         {
+            setRectangle(_Back[0]);
             draw(_Back[0], new Vector2());
 
             if ((int)_G.getTime() % 2 == 0)

@@ -77,7 +77,7 @@ namespace Diplomatie{
 	    Color color = getPlayerColor(hero);
 	    // draw color
 	    setRectangle(_Icon, 2, 2, 8, 8);
-	    draw(_Icon, new Vector2(781, 2), Color.White, 0.5f);
+	    draw(_Icon, new Vector2(781, 2), color, 0.5f);
 	    // draw resources
 	    for (int i = 0; i < 4; i++){
 		setRectangle(_Icon, i + 1, 0, 8, 8);

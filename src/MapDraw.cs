@@ -127,7 +127,7 @@ namespace Diplomatie {
                 DS.setIconRectangle(deco % 8, deco / 8);
                 DS.draw(DS.IIcon, screenDecal, Color.White, G.masterScale * 0.75f, 0f);
             }
-            else {
+            else if(deco > 4) {
                 int sens = deco - 5;
                 screenDecal = new Vector2(screenPos.X + G.caseSize.X / 8, screenPos.Y + G.caseSize.Y / 8 - G.caseSize.Y);
                 DS.setRectangle(DS.IBuilding, sens % 3, sens / 3,3,4);

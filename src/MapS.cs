@@ -143,10 +143,15 @@ namespace Diplomatie
                 {
                     _Unit[pos.X, pos.Y] = 0;
                 }
-                // Only gains are recorded as moved; removals never lower the moved count.
+                // Only gains are recorded as moved; removals lower the moved count only to the units
+                // left.
                 if (move && nb > 0)
                 {
                     addMoved(pos, nb);
+                }
+                if (_Moved[pos.X, pos.Y] > _Unit[pos.X, pos.Y])
+                {
+                    _Moved[pos.X, pos.Y] = _Unit[pos.X, pos.Y];
                 }
             }
 
@@ -178,9 +183,14 @@ namespace Diplomatie
                 int nbTo = getUnit(from) - moved;
                 int numFrom = getUnit(to);
 
-                // Same owner: all movable units transfer and count as moved at the destination.
+                // Same owner: the movable units that fit under five transfer and count as moved at
+                // the destination.
                 if (ownTo == ownFrom)
                 {
+                    if (nbTo + numFrom > 5)
+                    {
+                        nbTo = 5 - numFrom;
+                    }
                     addUnit(from, -nbTo, true);
                     addUnit(to, nbTo, true);
                 }

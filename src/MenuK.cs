@@ -10,7 +10,7 @@ namespace Diplomatie
         {
             base.init();
 
-            Texts Text = _G.getText();
+            Text Text = _G.getText();
 
             float Size = 0.5f;
 

@@ -469,7 +469,7 @@ namespace Diplomatie
 		{
 			for(int i = 0; i < 24; i++)
 			{
-				if(_IP[i] == iPEndPoint)
+				if(iPEndPoint.Equals(_IP[i]))
 				{
 					_IP[i] = null;
 				}

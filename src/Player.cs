@@ -243,12 +243,12 @@ namespace Diplomatie
 		}
 		
 		
-		public int getDecoNb(int num, int deco)
+		public virtual int getDecoNb(int num, int deco)
 		{
 			return (_Deco[num, deco]);
 		}
 				
-		internal void addDeco(int num, bool add, int build)
+		internal virtual void addDeco(int num, bool add, int build)
 		{
 			// A num of -1 resets the network instead of counting.
 			if (num == -1)

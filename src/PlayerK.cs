@@ -390,6 +390,12 @@ namespace Diplomatie
         }//method
         internal override void addDeco(int num, bool add, int build)
         {
+            // A num of -1 resets the network, as in Player.
+            if (num == -1)
+            {
+                base.addDeco(num, add, build);
+                return;
+            }
             if (true==add)
             {
                 _Deco[num, build]++;

@@ -109,11 +109,11 @@ namespace Diplomatie{
 		if (aleat == 3) return 17;
 		return 22;
 	    case 6:
-		if (aleat < 2) return 13;
+		if (aleat == 0) return 13;
 		if (aleat == 1) return 18;
 		return 23;
 	    case 7:
-		if (aleat < 2) return 15;
+		if (aleat == 0) return 14;
 		if (aleat == 1) return 19;
 		return 24;
 	    }

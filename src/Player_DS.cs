@@ -78,12 +78,12 @@ namespace Diplomatie {
 					return 22;
 				}
 				case 6: {
-					if(val < 2) {return 13;}
+					if(val == 0) {return 13;}
 					if(val == 1) {return 18;}
 					return 23;
 				}
 				case 7: {
-					if(val < 2) {return 15;}
+					if(val == 0) {return 14;}
 					if(val == 1) {return 19;}
 					return 24;
 				}

@@ -71,7 +71,7 @@ namespace Diplomatie
             {
                 try
                 {
-                    FileStream file = File.Open(s, FileMode.Open, FileAccess.Read);
+                    using FileStream file = File.Open(s, FileMode.Open, FileAccess.Read);
                     XmlReaderSettings settings = new XmlReaderSettings();
                     // DTDs are blocked and no resolver is set, so the save XML cannot pull in
                     // external entities.
@@ -101,21 +101,24 @@ namespace Diplomatie
             else
                 G.getSaveManager().sauver();//save options de base
         }
-        internal void sauver()
+        internal bool sauver()
         {
             // Copy the live values into SI first, or the old loaded values would be written back.
+            // Returns false if the write fails.
             saveData();
             string s = getFilename(0);
             try
             {
-                FileStream file = File.Open(s, FileMode.Create, FileAccess.Write);
+                using FileStream file = File.Open(s, FileMode.Create, FileAccess.Write);
                 XmlSerializer x = new XmlSerializer(typeof(SaveInfo));
                 x.Serialize(file, SI);
                 file.Close();
+                return true;
             }
             catch
             {
             }
+            return false;
 
         }
 

@@ -43,7 +43,7 @@ namespace Diplomatie
             {
                 try
                 {
-                    FileStream fs = File.Open(fileName, FileMode.Open, FileAccess.Read);
+                    using FileStream fs = File.Open(fileName, FileMode.Open, FileAccess.Read);
                     XmlSerializer ser = new XmlSerializer(typeof(Save));
                     _Save = (Save)ser.Deserialize(fs);
                     loadData();
@@ -54,20 +54,23 @@ namespace Diplomatie
             }
             return false;
         }
-        internal void save()
+        internal bool save()
         {
-            // Copy current state into _Save before writing it out.
+            // Copy current state into _Save before writing it out. Returns false if the write
+            // fails.
             saveData();
             string fileName = getFilename();
             try
             {
                 // File.Create overwrites any existing save.
-                FileStream fs = File.Create(fileName);
+                using FileStream fs = File.Create(fileName);
                 XmlSerializer ser = new XmlSerializer(typeof(Save));
                 ser.Serialize(fs, _Save);
                 fs.Close();
+                return true;
             }
             catch{}
+            return false;
         }
 
         public virtual void saveData()

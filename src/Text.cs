@@ -89,7 +89,7 @@ namespace Diplomatie
 
 		public void init()
 		{
-			OText text = _G.Content.Load<OText>("Language/text0");
+			OText text = _G.Content.Load<OText>("Language/text" + _Language);
     		int nb = text.nb;
     		_Text = new String[nb];
     		for(int a = 0; a < nb; a++)

@@ -73,10 +73,10 @@ namespace Diplomatie
         {
             //reset les échanges et les dons avec les campements vaincus
             int before = townNb;
-            // townNb is capped at 7 while clearing, so player 7's gift rows are not cleared here,
-            // then it is restored.
-            if (townNb > 7)
-                townNb = 7;
+            // townNb is capped at 8, the players that have gift rows, while clearing, then it is
+            // restored.
+            if (townNb > 8)
+                townNb = 8;
 
             for (int i = 0; i < townNb; i++)//quand on perd on reset
                 for (int j = 0; j < 3; j++)
@@ -118,6 +118,7 @@ namespace Diplomatie
                 for(int k=1; k<4; k++)
                     if (getGift(i,j,k-1))
                     {
+                        quantity = 0;
                         // Each active gift uses up one embassy capacity of stock per camp that can
                         // pay it.
                         if (ressource[i, k] >= ressMax)
@@ -130,8 +131,8 @@ namespace Diplomatie
                             useRessource(i+8,k, ressMax);
                             quantity ++;
                         }
-                        // quantity is never reset inside the loops, so after one successful send,
-                        // later gifts are no longer cancelled for lack of stock.
+                        // quantity counts this gift's payments, so a gift that neither camp can
+                        // pay is cancelled.
                         if (quantity == 0)//on a rien envoyé, donc pas de paix
                             setGift(i, j,k-1,false);
                         else//on ajoute la quantité totale envoyée pour les stats
@@ -217,7 +218,7 @@ namespace Diplomatie
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    if (gift[num, i , type - 1])
+                    if (gift[num % 8, i , type - 1])
                         gathered -= getEmbassyCapacity(num);
                 }
                 // Incoming gifts are only checked for the first 8 camps, since gift rows exist

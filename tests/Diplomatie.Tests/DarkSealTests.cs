@@ -144,6 +144,14 @@ namespace Diplomatie.Tests
 						Assert.True(edge, "bandit away from the edge at " + pos);
 					}
 				Assert.True(aiMoved > 0, "the AI players moved nothing");
+				// Each card of cost 6 and of cost 7 is dealt.
+				var dealt = new System.Collections.Generic.SortedSet<int>();
+				for (int i = 0; i < 300; i++)
+				{
+					dealt.Add(((Player_DS)pl).getCard(6));
+					dealt.Add(((Player_DS)pl).getCard(7));
+				}
+				Assert.Equal(new[] { 13, 14, 18, 19, 23, 24 }, dealt);
 			}
 		}
 

@@ -141,6 +141,43 @@ namespace Diplomatie.Tests
 				EndTurn(d);
 				Assert.Equal(1, m.getUnit(new Point(6, 7)).Y);
 				Assert.Equal(0, m.getOwner(new Point(6, 7)));
+				// A step it cannot take (a guard of kind 2 on the target) ends the order on its case.
+				Assert.Equal(-1, m.getOwner(new Point(7, 7)));
+				m.addUnit(new Point(7, 7), 2, 1, false);
+				EndTurn(d);
+				Assert.Equal(1, m.getUnit(new Point(6, 7)).Y);
+				Assert.Equal(new Point(-1, -1), m.getAim(new Point(6, 7)));
+			}
+		}
+
+		[Fact]
+		public void PathSearchOnTheLargestMapStopsWhenItsListIsFull()
+		{
+			using (Driver d = Start())
+			{
+				d.ClickButton(5);
+				for (int i = 0; i < 3; i++)
+					d.ClickButton(11);
+				Map m = d.D.getMap();
+				Assert.Equal(new Point(42, 42), m.getSize());
+				// Free land everywhere but round the target, which no path reaches: the search
+				// lists cases until its list is full.
+				Point from = new Point(1, 1), to = new Point(30, 10);
+				for (int x = 0; x < 42; x++)
+					for (int y = 0; y < 42; y++)
+					{
+						Point p = new Point(x, y);
+						m.setGround(p, 1);
+						m.addUnit(p, m.getUnit(p).X, -9, false);
+						m.setOwner(p, -1);
+					}
+				m.setOwner(from, 0);
+				m.addUnit(from, 0, 1, false);
+				for (int dir = 0; dir < m.getDirNb(); dir++)
+					m.setGround(m.getNeighbor(to, dir), 0);
+				d.D.getAI().setPath(from, to);
+				Assert.Equal(-1, d.D.getAI().getPath(to));
+				d.G.getNetwork().reset(true);
 			}
 		}
 
