@@ -6,8 +6,8 @@ using System.Net;
 namespace Lidgren.Network
 {
 	/// <summary>
-	/// One remote peer. RemoteEndPoint is the one IPEndPoint instance handed out as
-	/// SenderEndPoint for every message from this peer, so the game can compare with ==.
+	/// One remote peer. RemoteEndPoint is the IPEndPoint handed out as SenderEndPoint for every
+	/// message from this peer.
 	/// </summary>
 	public class NetConnection
 	{
