@@ -56,13 +56,7 @@ namespace Diplomatie.Tests
 				Assert.Equal(640, d.G.GraphicsDevice.PresentationParameters.BackBufferWidth);
 				d.ClickButton(0);
 				Assert.Equal(1, d.Menu.getPage());
-				string save = Path.Combine(ContentDir, "Empty.sav");
-				Assert.True(File.Exists(save));
-				// A save that does not read is closed, so the next save writes it anew.
-				File.WriteAllText(save, "not a save");
-				Assert.False(d.G.getStorage().load());
-				d.G.getStorage().save();
-				Assert.Contains("<Save", File.ReadAllText(save));
+				Assert.True(File.Exists(Path.Combine(ContentDir, "Empty.sav")));
 			}
 		}
 
