@@ -142,8 +142,8 @@ namespace Diplomatie
                             {
                                 Point pos = _D.getRandomPos(false, true, false);
                                 // The target must be the player's own tile or a border tile,
-                                // unless the player has no Destroy decorations.
-                                if (_D.getMap().getOwner(pos) == p || _D.getMap().onBorder(pos, p, false) || _D.getPlayer().getDecoNb(p, Action.Destroy) == 0)
+                                // unless the player holds no tile.
+                                if (_D.getMap().getOwner(pos) == p || _D.getMap().onBorder(pos, p, false) || _D.getPlayer().getDecoNb(p, DecoCount.Tiles) == 0)
                                 {
                                     // Tiles owned by 25 are never targeted.
                                     if (_D.getMap().getOwner(pos) != 25)

@@ -10,16 +10,16 @@ namespace Diplomatie
     enum EHUD { building = 4 }
 
     /// <summary>Type 14 is the terraform, priced as action 2; the build bar ends before 18.</summary>
-    enum EButtonBar { price = 14, education = 18 }
+    enum EButtonBar { terraform = 14, end = 18 }
 
     /// <summary>Action codes of Data_EX.interact.</summary>
-    enum EBuild { unused = 0, knights = 2, destroy = 3 }
+    enum EBuild { build = 0, terraform = 2, destroy = 3 }
 
-    /// <summary>The kind sent with action 2.</summary>
-    enum EResource { murder = 1 }
+    /// <summary>The kind sent with action 2: the ground it makes, land.</summary>
+    enum EResource { land = 1 }
 
     /// <summary>The three gatherers.</summary>
-    enum EAction { howe1 = 5, howe2 = 9, howe3 = 13 }
+    enum EAction { gatherer1 = 5, gatherer2 = 9, gatherer3 = 13 }
 
     enum EDeco { NOTHING = -1, HUT = 4 }
 
@@ -44,7 +44,7 @@ namespace Diplomatie
     {
         tTrade = 124, tBribe = 125,
         // Three labels: no treaty, alliance, fuse.
-        AI_Level = 126,
+        treaty = 126,
         how_help = 129,
         help_hut1 = 130, help_hut2 = 131, help_hut3 = 132, help_hut4 = 133,
         help_hut21 = 134, help_hut22 = 135, help_hut31 = 136, help_hut32 = 137,
@@ -60,5 +60,5 @@ namespace Diplomatie
     static class Ground { public const int Sea = 0; }
 
     /// <summary>The index of Player.getDecoNb that counts the tiles a player holds.</summary>
-    static class Action { public const int Destroy = 0; }
+    static class DecoCount { public const int Tiles = 0; }
 }

@@ -267,10 +267,10 @@ namespace Diplomatie
                 // A building picked from the bar takes the place of whatever stands on the case.
                 if (_D.getSelect().X == -2)
                     action = _D.getSelect().Y;
-                // Radius of the outline. 0 outlines the case alone, howes use 1, and an action
+                // Radius of the outline. 0 outlines the case alone, gatherers use 1, and an action
                 // divisible by 4 uses action / 4 + 1, so 8 gives 3.
                 int size = 0;
-                if (action == (int)EAction.howe1 || action == (int)EAction.howe2 || action == (int)EAction.howe3)
+                if (action == (int)EAction.gatherer1 || action == (int)EAction.gatherer2 || action == (int)EAction.gatherer3)
                     size = 1;
                 if (action % 4 == 0)
                     size = action / 4 + 1;
@@ -399,7 +399,7 @@ namespace Diplomatie
                 for (int i = 0; i < 3; i++)
                 {
                     startPos = new Vector2(25, 500 + 35 * i);
-                    string s1 = _G.getText().getText((int)EText.AI_Level + i);
+                    string s1 = _G.getText().getText((int)EText.treaty + i);
                     draw(s1, new Vector2(startPos.X + 5, startPos.Y), Color.Black, 0.5f);
                 }
             }
@@ -409,7 +409,7 @@ namespace Diplomatie
             int i;
             // Column 0 icons sit one bar row higher and smaller than the rest, so index 4r shares
             // a row with 4r + 5 to 4r + 7.
-            for (i = (int)EHUD.building; i < (int)EButtonBar.education; i++)
+            for (i = (int)EHUD.building; i < (int)EButtonBar.end; i++)
             {
                 setRectangle(_Deco, i % 4, i / 4, 4, 5);
                 if (i % 4 == 0)
@@ -450,7 +450,7 @@ namespace Diplomatie
             int owner = _D.getMap().getOwner(casePos);      
             // Howes show nearby resources. Owned cases show diplomacy for another owner or trade
             // for our own, and unowned cases show nothing.
-            if (build == (int)EAction.howe1 || build == (int)EAction.howe2 || build == (int)EAction.howe3)
+            if (build == (int)EAction.gatherer1 || build == (int)EAction.gatherer2 || build == (int)EAction.gatherer3)
             {
                 drawResourceDetail(build, casePos);
             }
@@ -514,10 +514,10 @@ namespace Diplomatie
             int us = _G.getNetwork().getUs();
             Point pos = _D.getCursorCase();
             // price.X is the resource index and price.Y the amount.
-            Point price = _D.getPrice(us, pos, (int)EBuild.unused, build);
+            Point price = _D.getPrice(us, pos, (int)EBuild.build, build);
             // The price button shows the knights cost for murder instead.
-            if (build == (int)EButtonBar.price)
-                price = _D.getPrice(us, new Point(), (int)EBuild.knights,(int)EResource.murder);
+            if (build == (int)EButtonBar.terraform)
+                price = _D.getPrice(us, new Point(), (int)EBuild.terraform,(int)EResource.land);
             Color c = Color.Black;
             if (_D.getPlayer().getResource(us, price.X) < price.Y)
                 c = Color.Red;
