@@ -445,11 +445,8 @@ namespace Diplomatie {
         /// generateMap start over.
         /// </summary>
         protected virtual bool addPlayer(int player) {
-            Point maxpos = getMap().getSize();
-            Random random = getRandom();
             int cnt = 0;
-            Point newpos = new Point();
-            newpos = getRandomPos(false, false, false);
+            Point newpos = getRandomPos(false, false, false);
             while (!(getMap().isFreeArea(newpos, 2, true, false, false,false)) && cnt < 500) {
                 newpos = getRandomPos(false, false, false);
                 cnt++;
@@ -517,9 +514,8 @@ namespace Diplomatie {
         public virtual bool interact(int player, Point pos, int action, int kind, bool forced) {
             bool done = false;
             // The price is (resource index, amount); an index of -1 means the action is refused.
-            Point priac = getPrice(player, pos, action, kind);
-            int owner = getMap().getOwner(pos);
-            if (priac.X != -1 && getPlayer().getResource(player, priac.X) >= priac.Y) {
+            Point price = getPrice(player, pos, action, kind);
+            if (price.X != -1 && getPlayer().getResource(player, price.X) >= price.Y) {
 
                 if (isPosOk(player, pos, action, kind) || forced) {
                     // Action 0 builds, 1 recruits, 2 terraforms to ground 1 and 3 destroys; only
@@ -535,7 +531,7 @@ namespace Diplomatie {
                     if (done) {
                         if (_G.getNetwork().isServer() || _G.getNetwork().getUs() == player)
                             _G.getNetwork().sendInteract(player, pos, action, kind);
-                        getPlayer().useResource(player, priac.X, priac.Y);
+                        getPlayer().useResource(player, price.X, price.Y);
                         _G.getText().setInteractDialog(player, pos, action, kind);
                     }
 
@@ -568,7 +564,7 @@ namespace Diplomatie {
             return -1;
         }
 
-        public virtual void updateEffect(Point pos, int oldOwner, int building, bool p) {
+        public virtual void updateEffect(Point pos, int player, int build, bool add) {
         }
 
         public virtual void setFog(int val) {

@@ -40,9 +40,8 @@ namespace Diplomatie{
 			public override bool interact(int player, Point pos, int action, int kind,bool forced) {
 
 					bool done = false;
-					Point priac = getPrice(player, pos, action, kind);
-					int owner = getMap().getOwner(pos);
-					if (priac.X != -1 && getPlayer().getResource(player, priac.X) >= priac.Y) {
+					Point price = getPrice(player, pos, action, kind);
+					if (price.X != -1 && getPlayer().getResource(player, price.X) >= price.Y) {
 
 							if (isPosOk(player, pos, action, kind) || forced) {
 									// Action 0 builds, 1 recruits, 2 terraforms to ground 1 and 3
@@ -68,7 +67,7 @@ namespace Diplomatie{
 										// action.
 										if(_G.getNetwork().isServer() || _G.getNetwork().getUs()==player)
 										_G.getNetwork().sendInteract(player, pos, action, kind);
-										getPlayer().useResource(player, priac.X, priac.Y);
+										getPlayer().useResource(player, price.X, price.Y);
 										_G.getText().setInteractDialog(player, pos, action, kind);
 									}
 							}
