@@ -512,9 +512,6 @@ namespace Diplomatie
             int moved = _D.getMap().getMoved(pos);
             if (player != -1 && troop > moved)
             {
-                int deco = _D.getMap().getDeco(pos);
-                // The aim table is read here but its value is not used.
-                getAim(player, pos);
                 // We determine the best closest aim
                 if (_D.getMap().getAim(pos).X == -1 && _G.getNetwork().isPlaying(player) == false)
                 { setAim(player, pos); }

@@ -182,7 +182,6 @@ namespace Diplomatie {
 
 		internal void load(int num) {
 			_D.setMapKind(num);
-			_D.getGameKind();
 
 			String name = getMapName();
 			OMap map = _G.Content.Load<OMap>(name);

@@ -79,9 +79,7 @@ namespace Diplomatie
 
 		protected override string getMapName()
 		{
-			int gk = _D.getGameKind();
-			int mk = _D.getMapKind();
-			return "Map/" + gk + mk + _G.getShortName();
+			return "Map/" + _D.getGameKind() + _D.getMapKind() + _G.getShortName();
 		}
 
 		public override void newTurn()
@@ -141,8 +139,8 @@ namespace Diplomatie
 				for (int y = 0; y < getSize().Y; y++)
 				{
 					Point p = new Point(x, y);
-					int t = getOwner(p);
-					if (_D.getPlayer().getTreaty(us, t) > 0)
+					int owner = getOwner(p);
+					if (_D.getPlayer().getTreaty(us, owner) > 0)
 					{
 						setVisible(p);
 					}
@@ -352,8 +350,8 @@ namespace Diplomatie
 				Point tPos = getNeighbor(pos, n);
 				if (tPos.X != -1)
 				{
-					int t = getDeco(tPos);
-					if (t == val)
+					int deco = getDeco(tPos);
+					if (deco == val)
 					{
 						nb++;
 					}
@@ -378,12 +376,12 @@ namespace Diplomatie
 					Point tPos = getNeighbor(pos, n);
 					if (tPos.X != -1)
 					{
-						int o = getOwner(tPos);
-						if (inside && (o == -1 || _D.getPlayer().getTreaty(player, o) == 0))
+						int owner = getOwner(tPos);
+						if (inside && (owner == -1 || _D.getPlayer().getTreaty(player, owner) == 0))
 						{
 							return true;
 						}
-						if (!inside && _D.getPlayer().getTreaty(player, o) == 2)
+						if (!inside && _D.getPlayer().getTreaty(player, owner) == 2)
 						{
 							return true;
 						}

@@ -42,7 +42,7 @@ namespace Diplomatie
             _Deco = new int[getMax(), 20]; // Deco = histoire sur l'avancement de la partie, nombre de ...
             // One score entry per player per turn; setHistory indexes by turn, so turns must stay
             // below 30000.
-            _History = new int[getMax(), (int)30000];
+            _History = new int[getMax(), 30000];
 
             _Power = new int[getMax()];
             // _Power starts as identity order and is re-sorted by score in update.
