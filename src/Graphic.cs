@@ -182,11 +182,11 @@ namespace Diplomatie
         // Get Player Color
         public virtual Color getPlayerColor(int player)
         {
-            if (player == 24)
+            if (player == (int)EConstant.bandit)
             {
                 return Color.White;
             }
-            if (player == 25)
+            if (player == (int)EConstant.nobody)
             {
                 return new Color(48, 48, 48);
             }
@@ -883,7 +883,7 @@ namespace Diplomatie
         protected virtual Color getMiniMapColor(Point pos)
         {
             // Ground 0 is always dark blue, in menus and in game alike.
-            if (_D.getMap().getGround(pos) == 0)
+            if (_D.getMap().getGround(pos) == Ground.Sea)
             {
                 return Color.DarkBlue;
             }
@@ -893,7 +893,7 @@ namespace Diplomatie
             if (!_G.getMenu().inMenu())
             {
                 int p = _D.getMap().getOwner(pos);
-                if (p != -1)
+                if (p != (int)EPlayer.nobody)
                 {
                     return getPlayerColor(p);
                 }
@@ -1139,7 +1139,7 @@ namespace Diplomatie
             Vector2 sizeBlock = _D.getCaseSize();
             Map map = _D.getMap();
             int deco = map.getDeco(pos);
-            if (deco != -1)
+            if (deco != (int)EDeco.NOTHING)
             {
                 // Decorations sit one block higher and an eighth of a block inward. With a 64x32
                 // block the offset is (+8, 4 - 32 = -28).

@@ -26,12 +26,12 @@ namespace Diplomatie
         /// </summary>
         protected override Color getMiniMapColor(Point pos)
         {
-            if(_D.getMap().getGround(pos) == 0)
+            if(_D.getMap().getGround(pos) == Ground.Sea)
                 return(Color.DarkBlue);
             if(!_G.getMenu().inMenu())
             {
                 int own = _D.getMap().getOwner(pos);
-                if(own != -1 && _D.getMap().getFog(pos) < 2)
+                if(own != (int)EPlayer.nobody && _D.getMap().getFog(pos) < 2)
                     return(getPlayerColor(own));
             }
             else
