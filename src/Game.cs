@@ -216,7 +216,7 @@ namespace Diplomatie {
             {
                 // Page 9 of the menu skips the minimap rebuild. The network is still updated every
                 // 10th frame.
-                if (_Menu.getPage() != 9)
+                if (_Menu.getPage() != (int)EMenu.score)
                     _D.rebuildMiniMap();
                 _Network.update();
             }

@@ -426,7 +426,7 @@ namespace Diplomatie
             {
                 drawPagePlayer();
             }
-            else if (page == 9)
+            else if (page == (int)EMenu.score)
             {
                 drawPageScore();
             }

@@ -324,7 +324,7 @@ namespace Diplomatie {
 						}
 					} break;
 
-					case 9: {
+					case (int)EMenu.score: {
 						if(check("A", true, true) | check("B", true, true)) {
 							_D.setEndGame();
 						}
@@ -335,7 +335,7 @@ namespace Diplomatie {
 							if(button == 1 & _G.getMenu().inGame()) {_G.getMenu().setPause(false);}
 							if(button == 2) {
 								_G.getNetwork().reset(true);
-								Me.setPage(9);
+								Me.setPage((int)EMenu.score);
 								_D.rebuildMiniMap();
 							}
 							if(button == 3) {Me.setPage(2);}
