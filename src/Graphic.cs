@@ -506,7 +506,6 @@ namespace Diplomatie
                 _MiniMap.Dispose();
             }
             _MiniMap = new Texture2D(_G.getGraphicDevice(), 800, 200);
-            Map map = _D.getMap();
 
             Color[] data = new Color[800 * 200];
 
@@ -1051,7 +1050,6 @@ namespace Diplomatie
         // Draw Map
         internal virtual void drawMap()
         {
-            Map map = _D.getMap();
             Vector2 mapBlock = _D.getCaseSize();
             Rectangle gameBlock = _G.getGameArea();
             Point startPos, endPos;

@@ -386,7 +386,6 @@ namespace Diplomatie
 		}
 		protected virtual void readMap(NetIncomingMessage msg)
 		{
-			Map map = _D.getMap();
 			Point size = new Point(msg.ReadInt32(), msg.ReadInt32());
 			_D.getMap().setSize(size);
 			_D.reset();

@@ -45,7 +45,6 @@ namespace Diplomatie {
 		}
 
 		public virtual void checkGamePress() {
-	 		Menu Me = _G.getMenu();
 			Point XY = getCursor();
 
 			if(!_G.inGameArea(XY)) {
