@@ -118,11 +118,11 @@ namespace Diplomatie
         		Random	r;
         
         		r = _D.getRandom();
-        		int nextSound = r.Next(_MusicNb);
+        		int nextSong = r.Next(_MusicNb);
         		// Rerolls to avoid repeating the current song, unless only one song exists.
-        		while (_Num == nextSound && _MusicNb > 1)
-        			nextSound = r.Next(_MusicNb);
-				_Num = nextSound;
+        		while (_Num == nextSong && _MusicNb > 1)
+        			nextSong = r.Next(_MusicNb);
+				_Num = nextSong;
 				this.playMusic(_Num);
         	}
         }

@@ -54,11 +54,11 @@ namespace Diplomatie {
             return _MiniMapPos;
         }
 
-        protected void setName(String s, String s2) {
-            _Name = s;
+        protected void setName(String name, String shortName) {
+            _Name = name;
             Window.Title = _Name;
-            // The short name always starts with an underscore, even when s2 is empty.
-            _ShortName = "_" + s2;
+            // The short name always starts with an underscore, even when shortName is empty.
+            _ShortName = "_" + shortName;
             getText().init();
         }
 

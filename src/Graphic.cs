@@ -953,14 +953,14 @@ namespace Diplomatie
                     }                    
                 }
 
-                for (int dif = 0; dif < 4; dif++)
+                for (int column = 0; column < 4; column++)
                 {
                     // Columns hold players p, p+6, p+12 and p+18, matching getPlayerColor's team =
                     // player / 6 grouping.
-                    int player = dif * 6 + p;
+                    int player = column * 6 + p;
                     if (player < _D.getPlayer().getNb())
                     {
-                        Vector2 pos2 = new Vector2(pos.X+100 + dif * 50, p * 60 + 125);
+                        Vector2 pos2 = new Vector2(pos.X+100 + column * 50, p * 60 + 125);
                         setRectangle(_HUD[2], 0, 0, 1, 2);
                         draw(_HUD[2], new Vector2(pos2.X + 176, pos2.Y + 6), Color.White, 0.75f);
 

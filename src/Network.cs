@@ -464,11 +464,11 @@ namespace Diplomatie
 			}
 		}
 		// Supprimer le joueur
-		private void deletePlayer(IPEndPoint iPEndPoint)
+		private void deletePlayer(IPEndPoint IP)
 		{
 			for(int i = 0; i < 24; i++)
 			{
-				if(iPEndPoint.Equals(_IP[i]))
+				if(IP.Equals(_IP[i]))
 				{
 					_IP[i] = null;
 				}

@@ -95,15 +95,15 @@ namespace Diplomatie
     		for(int a = 0; a < nb; a++)
     			_Text[a] = text.text[a];
 
-			OText textDial1 = _G.Content.Load<OText>("Language/Dial");
-			OText textDial2 = _G.Content.Load<OText>("Language/Dial");
+			OText missionDial = _G.Content.Load<OText>("Language/Dial");
+			OText sharedDial = _G.Content.Load<OText>("Language/Dial");
 			// The first 5 events come from the shared Dial file; a mission file adds one event per
 			// 7 entries, e.g. 21 entries give 8 events.
 			_EventNb = 5;
 			if (_G.getShortName() != "_")
 			{
-				textDial1 = _G.Content.Load<OText>("Language/Dial" + _G.getShortName());
-				_EventNb = _EventNb + (textDial1.nb / 7);
+				missionDial = _G.Content.Load<OText>("Language/Dial" + _G.getShortName());
+				_EventNb = _EventNb + (missionDial.nb / 7);
 			}
 
 			_Dialog = new String[_EventNb, 6];
@@ -113,9 +113,9 @@ namespace Diplomatie
 					// Each event uses 7 entries but only the first 6 are read, so event 2 of the
 					// shared file reads entries 14 to 19.
 					if (a < 5)	
-						_Dialog[a, b] = textDial2.text[a * 7 + b];
+						_Dialog[a, b] = sharedDial.text[a * 7 + b];
 					else
-						_Dialog[a, b] = textDial1.text[(a - 5) * 7 + b];
+						_Dialog[a, b] = missionDial.text[(a - 5) * 7 + b];
 				}
 			_Speaker = new Point[_EventNb];
 			for (int a = 0; a < _EventNb; a++)
@@ -128,9 +128,9 @@ namespace Diplomatie
 		{
 			// Missions are encoded as map kind + 8 * game kind, so a speaker X of -1 matches every
 			// mission.
-			int GameKind = _D.getMapKind() + 8 * _D.getGameKind();
+			int mission = _D.getMapKind() + 8 * _D.getGameKind();
 
-			if (GameKind == getSpeaker(val).X || getSpeaker(val).X == -1)
+			if (mission == getSpeaker(val).X || getSpeaker(val).X == -1)
 				return (true);
 			return (false);
 		}
