@@ -452,14 +452,13 @@ namespace Diplomatie
 			for(int i = 0; i < 24; i++)
 			{
 				int ip = msg.ReadInt32();
-				long ip2 = ip;
 				if(ip == -1)
 				{
 					_IP[i] = null;
 				}
 				else
 				{
-					_IP[i] = new IPEndPoint(ip2, 7777);
+					_IP[i] = new IPEndPoint(ip, 7777);
 				}
 			}
 		}
