@@ -19,9 +19,9 @@ namespace Diplomatie
 
 		int _MusicNb, _SoundNb;
 		/// <summary>
-		/// _Num is the song index that playMusic really plays; its num argument is ignored.
+		/// _Song is the song index that playMusic really plays; its num argument is ignored.
 		/// </summary>
-		public int _Num = -1;
+		public int _Song = -1;
 		int _MusicVolume = 6;
 		int _SoundVolume = 6;
 
@@ -65,7 +65,7 @@ namespace Diplomatie
         {
         	try
         	{
-			MediaPlayer.Play(_Music[_Num]);
+			MediaPlayer.Play(_Music[_Song]);
 			}
 			catch 
 			{
@@ -120,10 +120,10 @@ namespace Diplomatie
         		r = _D.getRandom();
         		int nextSong = r.Next(_MusicNb);
         		// Rerolls to avoid repeating the current song, unless only one song exists.
-        		while (_Num == nextSong && _MusicNb > 1)
+        		while (_Song == nextSong && _MusicNb > 1)
         			nextSong = r.Next(_MusicNb);
-				_Num = nextSong;
-				this.playMusic(_Num);
+				_Song = nextSong;
+				this.playMusic(_Song);
         	}
         }
 
