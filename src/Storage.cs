@@ -20,12 +20,12 @@ namespace Diplomatie
             _G = G;
             _D = D;
             _Save = new Save();
-            getPath();
+            initPath();
         }
 
         protected Save getSave() { return _Save; }
 
-        private void getPath()
+        private void initPath()
         {
             _Path = Assembly.GetExecutingAssembly().Location;
             _Path = Path.GetDirectoryName(_Path);
