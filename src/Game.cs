@@ -54,11 +54,11 @@ namespace Diplomatie {
             return _MiniMapPos;
         }
 
-        protected void setName(String s, String s2) {
-            _Name = s;
+        protected void setName(String name, String shortName) {
+            _Name = name;
             Window.Title = _Name;
-            // The short name always starts with an underscore, even when s2 is empty.
-            _ShortName = "_" + s2;
+            // The short name always starts with an underscore, even when shortName is empty.
+            _ShortName = "_" + shortName;
             getText().init();
         }
 
@@ -216,7 +216,7 @@ namespace Diplomatie {
             {
                 // Page 9 of the menu skips the minimap rebuild. The network is still updated every
                 // 10th frame.
-                if (_Menu.getPage() != 9)
+                if (_Menu.getPage() != (int)EMenu.score)
                     _D.rebuildMiniMap();
                 _Network.update();
             }

@@ -182,11 +182,11 @@ namespace Diplomatie
         // Get Player Color
         public virtual Color getPlayerColor(int player)
         {
-            if (player == 24)
+            if (player == (int)EConstant.bandit)
             {
                 return Color.White;
             }
-            if (player == 25)
+            if (player == (int)EConstant.nobody)
             {
                 return new Color(48, 48, 48);
             }
@@ -426,7 +426,7 @@ namespace Diplomatie
             {
                 drawPagePlayer();
             }
-            else if (page == 9)
+            else if (page == (int)EMenu.score)
             {
                 drawPageScore();
             }
@@ -506,7 +506,6 @@ namespace Diplomatie
                 _MiniMap.Dispose();
             }
             _MiniMap = new Texture2D(_G.getGraphicDevice(), 800, 200);
-            Map map = _D.getMap();
 
             Color[] data = new Color[800 * 200];
 
@@ -883,7 +882,7 @@ namespace Diplomatie
         protected virtual Color getMiniMapColor(Point pos)
         {
             // Ground 0 is always dark blue, in menus and in game alike.
-            if (_D.getMap().getGround(pos) == 0)
+            if (_D.getMap().getGround(pos) == Ground.Sea)
             {
                 return Color.DarkBlue;
             }
@@ -893,7 +892,7 @@ namespace Diplomatie
             if (!_G.getMenu().inMenu())
             {
                 int p = _D.getMap().getOwner(pos);
-                if (p != -1)
+                if (p != (int)EPlayer.nobody)
                 {
                     return getPlayerColor(p);
                 }
@@ -954,14 +953,14 @@ namespace Diplomatie
                     }                    
                 }
 
-                for (int dif = 0; dif < 4; dif++)
+                for (int column = 0; column < 4; column++)
                 {
                     // Columns hold players p, p+6, p+12 and p+18, matching getPlayerColor's team =
                     // player / 6 grouping.
-                    int player = dif * 6 + p;
+                    int player = column * 6 + p;
                     if (player < _D.getPlayer().getNb())
                     {
-                        Vector2 pos2 = new Vector2(pos.X+100 + dif * 50, p * 60 + 125);
+                        Vector2 pos2 = new Vector2(pos.X+100 + column * 50, p * 60 + 125);
                         setRectangle(_HUD[2], 0, 0, 1, 2);
                         draw(_HUD[2], new Vector2(pos2.X + 176, pos2.Y + 6), Color.White, 0.75f);
 
@@ -1051,7 +1050,6 @@ namespace Diplomatie
         // Draw Map
         internal virtual void drawMap()
         {
-            Map map = _D.getMap();
             Vector2 mapBlock = _D.getCaseSize();
             Rectangle gameBlock = _G.getGameArea();
             Point startPos, endPos;
@@ -1139,7 +1137,7 @@ namespace Diplomatie
             Vector2 sizeBlock = _D.getCaseSize();
             Map map = _D.getMap();
             int deco = map.getDeco(pos);
-            if (deco != -1)
+            if (deco != (int)EDeco.NOTHING)
             {
                 // Decorations sit one block higher and an eighth of a block inward. With a 64x32
                 // block the offset is (+8, 4 - 32 = -28).

@@ -386,7 +386,6 @@ namespace Diplomatie
 		}
 		protected virtual void readMap(NetIncomingMessage msg)
 		{
-			Map map = _D.getMap();
 			Point size = new Point(msg.ReadInt32(), msg.ReadInt32());
 			_D.getMap().setSize(size);
 			_D.reset();
@@ -453,23 +452,22 @@ namespace Diplomatie
 			for(int i = 0; i < 24; i++)
 			{
 				int ip = msg.ReadInt32();
-				long ip2 = ip;
 				if(ip == -1)
 				{
 					_IP[i] = null;
 				}
 				else
 				{
-					_IP[i] = new IPEndPoint(ip2, 7777);
+					_IP[i] = new IPEndPoint(ip, 7777);
 				}
 			}
 		}
 		// Supprimer le joueur
-		private void deletePlayer(IPEndPoint iPEndPoint)
+		private void deletePlayer(IPEndPoint IP)
 		{
 			for(int i = 0; i < 24; i++)
 			{
-				if(iPEndPoint.Equals(_IP[i]))
+				if(IP.Equals(_IP[i]))
 				{
 					_IP[i] = null;
 				}

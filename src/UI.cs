@@ -45,7 +45,6 @@ namespace Diplomatie {
 		}
 
 		public virtual void checkGamePress() {
-	 		Menu Me = _G.getMenu();
 			Point XY = getCursor();
 
 			if(!_G.inGameArea(XY)) {
@@ -324,7 +323,7 @@ namespace Diplomatie {
 						}
 					} break;
 
-					case 9: {
+					case (int)EMenu.score: {
 						if(check("A", true, true) | check("B", true, true)) {
 							_D.setEndGame();
 						}
@@ -335,7 +334,7 @@ namespace Diplomatie {
 							if(button == 1 & _G.getMenu().inGame()) {_G.getMenu().setPause(false);}
 							if(button == 2) {
 								_G.getNetwork().reset(true);
-								Me.setPage(9);
+								Me.setPage((int)EMenu.score);
 								_D.rebuildMiniMap();
 							}
 							if(button == 3) {Me.setPage(2);}
