@@ -111,7 +111,7 @@ namespace Diplomatie {
 
         }
 
-        public bool getMiniMap() {
+        public bool isMiniMapDone() {
             return _MiniMap;
 
         }

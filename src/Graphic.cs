@@ -490,7 +490,7 @@ namespace Diplomatie
                 }
             }
 
-            if (!_D.getMiniMap())
+            if (!_D.isMiniMapDone())
             {
                 generateHistory();
             }
@@ -807,7 +807,7 @@ namespace Diplomatie
                 }
             }
 
-            if (!_D.getMiniMap())
+            if (!_D.isMiniMapDone())
             {
                 generateMiniMap(size);
             }

@@ -461,7 +461,7 @@ namespace Diplomatie{
 		}
 	    }
 	    // draw history of power
-	    if (!_D.getMiniMap()) generateHistory();
+	    if (!_D.isMiniMapDone()) generateHistory();
 	    setRectangle(_MiniMap);
 	    draw(_MiniMap, new Vector2(20, 385), Color.White, 0.95f);
 	}
