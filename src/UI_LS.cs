@@ -31,13 +31,13 @@ namespace Diplomatie {
 
 		private void checkInGamePress() {
 			int us = _G.getNetwork().getUs();
-			Point T = _D.getCursorCase();
+			Point cursorCase = _D.getCursorCase();
 			if(check("A", true, true) == true) {
-				if(_D.getMap().inBorder(T) == true) {
-					int unit = _D.getMap().getUnit(T).Y;
-					int moved = _D.getMap().getMoved(T);
-					int deco = _D.getMap().getDeco(T);
-					int ground = _D.getMap().getGround(T);
+				if(_D.getMap().inBorder(cursorCase) == true) {
+					int unit = _D.getMap().getUnit(cursorCase).Y;
+					int moved = _D.getMap().getMoved(cursorCase);
+					int deco = _D.getMap().getDeco(cursorCase);
+					int ground = _D.getMap().getGround(cursorCase);
 
 					Point Select = _D.getSelect();
 					// With a unit selected, this click is the target. A neighbouring case moves at
@@ -58,9 +58,9 @@ namespace Diplomatie {
 						// multiple of 4, or ground 0. The later page wins, so 13 overrides 12 and
 						// 12 overrides 11.
 						if(unit != 0 | (deco != 0 & deco % 4 == 0) | ground == 0) {
-							Point XY = _D.getCursorCase();
-							_D.setSelect(XY);
-							if(us == _D.getMap().getOwner(XY)) {
+							Point newSelect = _D.getCursorCase();
+							_D.setSelect(newSelect);
+							if(us == _D.getMap().getOwner(newSelect)) {
 								_G.getMenu().setPage(11);
 							}
 							if(deco != 0 & deco % 4 == 0) {
