@@ -136,15 +136,15 @@ namespace Diplomatie {
         /// with no branch, adds no end lines. Lines are added in the order of the calls.
         /// </summary>
         public override void setEndDialog() {
-            int Game = _D.getGameKind();
-            int Map = _D.getMapKind();
+            int gameKind = _D.getGameKind();
+            int mapKind = _D.getMapKind();
 
             // Continuous
-            if (Game == 0) {
+            if (gameKind == 0) {
                 // Kingdom SP
 
                 // Training
-                if (Map == 0) {
+                if (mapKind == 0) {
                     // Map 0 closes with the Training block (33-36) but opens with the Kingdom SP
                     // block (28-31).
                     setDialog(33);
@@ -153,36 +153,36 @@ namespace Diplomatie {
                     setDialog(36);
                 }
                 // Taunting Time
-                else if (Map == 1) {
+                else if (mapKind == 1) {
                     setDialog(39);
                     setDialog(40);
                 }
                 // Avoidance
-                else if (Map == 2) {
+                else if (mapKind == 2) {
                     setDialog(45);
                     setDialog(46);
                 }
                 // Do not Resist
-                else if (Map == 3) {
+                else if (mapKind == 3) {
                     setDialog(51);
                     setDialog(52);
                     setDialog(53);
                 }
                 // Conspire
-                else if (Map == 4) {
+                else if (mapKind == 4) {
                     setDialog(57);
                     setDialog(58);
                     setDialog(59);
                 }
                 // Momento SP
-                else if (Map == 5) {
+                else if (mapKind == 5) {
                     setDialog(62);
                     setDialog(63);
                     setDialog(64);
                     setDialog(65);
                 }
                 // Cannon Fodder
-                else if (Map == 6) {
+                else if (mapKind == 6) {
                     setDialog(69);
                     setDialog(70);
                     setDialog(71);
@@ -191,27 +191,27 @@ namespace Diplomatie {
                     setDialog(74);
                 }
                 // Finale
-                else if (Map == 7) {
+                else if (mapKind == 7) {
                     setDialog(80);
                     setDialog(81);
                     setDialog(82);
                 }
             }
             // PVP
-            if (Game == 1) {
+            if (gameKind == 1) {
                 // Thunder
-                if (Map == 0) {
+                if (mapKind == 0) {
                     // Versus map kinds 0, 1 and 2 are Thunder, Snow and Gecko Forest; no map kind
                     // selects the Tropical block.
                     setDialog(14);
                 }
                 // Snow
-                else if (Map == 1) {
+                else if (mapKind == 1) {
                     setDialog(21);
                     setDialog(22);
                 }
                 // Gecko Forest
-                else if (Map == 2) {
+                else if (mapKind == 2) {
                     setDialog(27);
                 }
             }
@@ -222,14 +222,14 @@ namespace Diplomatie {
         /// front of its run. Unmatched kinds add nothing.
         /// </summary>
         public override void setStartDialog() {
-            int Game = _D.getGameKind();
-            int Map = _D.getMapKind();
+            int gameKind = _D.getGameKind();
+            int mapKind = _D.getMapKind();
 
             // Continuous
-            if (Game == 0) {
+            if (gameKind == 0) {
 
                 // Kingdom SP
-                if (Map == 0) {
+                if (mapKind == 0) {
                     // Map 0 opens with the Kingdom SP lines, while its closing lines come from the
                     // Training block.
                     setDialog(28);
@@ -238,43 +238,43 @@ namespace Diplomatie {
                     setDialog(31);
                 }
                 // Taunting Time
-                else if (Map == 1) {
+                else if (mapKind == 1) {
                     setDialog(37);
                     setDialog(38);
                 }
                 // Avoidance
-                else if (Map == 2) {
+                else if (mapKind == 2) {
                     setDialog(41);
                     setDialog(42);
                     setDialog(43);
                     setDialog(44);
                 }
                 // Do not Resist
-                else if (Map == 3) {
+                else if (mapKind == 3) {
                     setDialog(47);
                     setDialog(48);
                     setDialog(49);
                     setDialog(50);
                 }
                 // Conspire
-                else if (Map == 4) {
+                else if (mapKind == 4) {
                     setDialog(54);
                     setDialog(55);
                     setDialog(56);
                 }
                 // Momento SP
-                else if (Map == 5) {
+                else if (mapKind == 5) {
                     setDialog(60);
                     setDialog(61);
                 }
                 // Cannon Fodder
-                else if (Map == 6) {
+                else if (mapKind == 6) {
                     setDialog(66);
                     setDialog(67);
                     setDialog(68);
                 }
                 // Finale
-                else if (Map == 7) {
+                else if (mapKind == 7) {
                     setDialog(75);
                     setDialog(76);
                     setDialog(77);
@@ -283,24 +283,24 @@ namespace Diplomatie {
                 }
             }
             // PVP
-            if (Game == 1) {
+            if (gameKind == 1) {
 
                 // Thunder
-                if (Map == 0) {
+                if (mapKind == 0) {
                     setDialog(5);
                     setDialog(6);
                     setDialog(7);
                     setDialog(8);
                 }
                 // Snow
-                else if (Map == 1) {
+                else if (mapKind == 1) {
                     setDialog(15);
                     setDialog(16);
                     setDialog(17);
                     setDialog(18);
                 }
                 // Gecko Forest
-                else if (Map == 2) {
+                else if (mapKind == 2) {
                     setDialog(23);
                     setDialog(24);
                     setDialog(25);
