@@ -109,11 +109,11 @@ namespace Diplomatie
             Point pos;
             for (int y = startPos.Y; y < endPos.Y; y++)
             {
-                Vector2 rec = new Vector2();
+                Vector2 offset = new Vector2();
                 // Even rows are shifted half a tile right to form the hex offset.
                 if (y % 2 == 0)
                 {
-                    rec = new Vector2(caseSize.X / 2, 0);
+                    offset = new Vector2(caseSize.X / 2, 0);
                 }
                 for (int x = startPos.X; x < endPos.X; x++)
                 {
@@ -121,7 +121,7 @@ namespace Diplomatie
                     if (_D.getMap().inBorder(pos))
                     {
 
-                        Vector2 ret = new Vector2(gameArea.X + x * caseSize.X - pStart.X + rec.X,
+                        Vector2 screenPos = new Vector2(gameArea.X + x * caseSize.X - pStart.X + offset.X,
                             gameArea.Y + y * caseSize.Y - pStart.Y);
                         if (M.inBorder(pos))
                         {
@@ -129,12 +129,12 @@ namespace Diplomatie
                             // hides decorations.
                             if (_D.getMap().getFog(pos) < 2)
                             {
-                                drawDeco(ret, pos);
+                                drawDeco(screenPos, pos);
                             }
                             if (_D.getMap().getFog(pos) < 1)
                             {
-                                drawUnit(ret, pos);
-                                drawArrow(ret, pos);
+                                drawUnit(screenPos, pos);
+                                drawArrow(screenPos, pos);
                             }
                         }
                     }
