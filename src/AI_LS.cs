@@ -39,7 +39,7 @@ namespace Diplomatie
             {
                 Point p = _D.getRandomPos(true, true,true);
                 for (int j = 0; j < _D.getPlayer().getMax(); j++)
-                    if (!_G.getNetwork().isPlaying(j) && _D.getMap().getGround(p) == 0)
+                    if (!_G.getNetwork().isPlaying(j) && _D.getMap().getGround(p) == Ground.Sea)
                     {
                         if (_D.getMap().getOwner(p) == j || _D.getMap().onBorder(p, j,false))
                         {

@@ -408,7 +408,7 @@ namespace Diplomatie
                     {
                         // Ground 0 cannot hold a city. A tile that already has a deco is never
                         // overwritten, so a larger city placed earlier keeps its tile.
-                        if (getMap().getGround(p) != 0)
+                        if (getMap().getGround(p) != Ground.Sea)
                         {
                             if (getMap().getDeco(p) < 1)
                             {

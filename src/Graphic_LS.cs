@@ -331,7 +331,7 @@ namespace Diplomatie
         {
             // Water wins over everything. Outside the menu, built tiles that are not fully fogged
             // show their owner.
-            if (_D.getMap().getGround(pos) == 0)
+            if (_D.getMap().getGround(pos) == Ground.Sea)
             {
                 return Color.DarkBlue;
             }

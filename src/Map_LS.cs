@@ -25,7 +25,7 @@ internal class Map_LS : Map_EX{
         int neighbor;
         for (neighbor = 0; neighbor < _DirectionNb; neighbor++){
             posNb = getNeighbor(pos, neighbor);
-            if (posNb.X == -1 || (this._D.getGameKind() == 0 && this.getGround(posNb) == 0)){
+            if (posNb.X == -1 || (this._D.getGameKind() == 0 && this.getGround(posNb) == Ground.Sea)){
                 ret = true;
                 break;
             }
@@ -66,13 +66,13 @@ internal class Map_LS : Map_EX{
         base.setDeco(pos, val);
         // A decoration that is a multiple of 4 on non-zero ground spawns a unit; deco 8 passes 1
         // as the second argument, deco 4 passes 0.
-        if ((this.getGround(pos) != 0 && this.getDeco(pos) != 0) && (this.getDeco(pos) % 4 == 0))
+        if ((this.getGround(pos) != Ground.Sea && this.getDeco(pos) != 0) && (this.getDeco(pos) % 4 == 0))
             this.addUnit(pos, ((this.getDeco(pos) / 4) - 1), 5, false);
     }
     internal override void setOwner(Point pos, int team){
         // Must run before base.setOwner, while getOwner still returns the previous owner, so that
         // owner's counts are removed before the new team's are added.
-        if (this.getGround(pos) != 0 && this.getDeco(pos) > 0){
+        if (this.getGround(pos) != Ground.Sea && this.getDeco(pos) > 0){
             if (this.getOwner(pos) != -1){
                 this._D.getPlayer().addDeco(this.getOwner(pos), false, 0);
                 if (this.getDeco(pos) != -1)

@@ -57,7 +57,7 @@ namespace Diplomatie {
 						// A case is selectable for a unit, a decoration that is a non-zero
 						// multiple of 4, or ground 0. The later page wins, so 13 overrides 12 and
 						// 12 overrides 11.
-						if(unit != 0 | (deco != 0 & deco % 4 == 0) | ground == 0) {
+						if(unit != 0 | (deco != 0 & deco % 4 == 0) | ground == Ground.Sea) {
 							Point newSelect = _D.getCursorCase();
 							_D.setSelect(newSelect);
 							if(us == _D.getMap().getOwner(newSelect)) {
@@ -66,7 +66,7 @@ namespace Diplomatie {
 							if(deco != 0 & deco % 4 == 0) {
 								_G.getMenu().setPage(12);
 							}
-							if(ground == 0) {
+							if(ground == Ground.Sea) {
 								_G.getMenu().setPage(13);
 							}
 						}
