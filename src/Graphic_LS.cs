@@ -47,7 +47,6 @@ namespace Diplomatie
             float zoom = (float)miniSize / size.X;
             float zoom2 = zoom / 16.0f;
             Vector2 origin;
-            Color color;
             setRectangle(_Pixel);
             if (_G.getMenu().inMenu())
             {
@@ -67,8 +66,7 @@ namespace Diplomatie
                             origin = new Vector2(startPos.X + (x - 0.5f) * zoom, startPos.Y + (y - 0.5f) * zoom);
                             draw(_Pixel, origin, Color.Black, zoom2 * 2.0f);
                             origin = new Vector2(startPos.X + x * zoom, startPos.Y + y * zoom);
-                            color = getPlayerColor(owner);
-                            draw(_Pixel, origin, color, zoom2);
+                            draw(_Pixel, origin, getPlayerColor(owner), zoom2);
                         }
                     }
                 }
