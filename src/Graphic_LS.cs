@@ -47,7 +47,6 @@ namespace Diplomatie
             float zoom = (float)miniSize / size.X;
             float zoom2 = zoom / 16.0f;
             Vector2 origin;
-            Color color;
             setRectangle(_Pixel);
             if (_G.getMenu().inMenu())
             {
@@ -67,8 +66,7 @@ namespace Diplomatie
                             origin = new Vector2(startPos.X + (x - 0.5f) * zoom, startPos.Y + (y - 0.5f) * zoom);
                             draw(_Pixel, origin, Color.Black, zoom2 * 2.0f);
                             origin = new Vector2(startPos.X + x * zoom, startPos.Y + y * zoom);
-                            color = getPlayerColor(owner);
-                            draw(_Pixel, origin, color, zoom2);
+                            draw(_Pixel, origin, getPlayerColor(owner), zoom2);
                         }
                     }
                 }
@@ -109,11 +107,11 @@ namespace Diplomatie
             Point pos;
             for (int y = startPos.Y; y < endPos.Y; y++)
             {
-                Vector2 rec = new Vector2();
+                Vector2 offset = new Vector2();
                 // Even rows are shifted half a tile right to form the hex offset.
                 if (y % 2 == 0)
                 {
-                    rec = new Vector2(caseSize.X / 2, 0);
+                    offset = new Vector2(caseSize.X / 2, 0);
                 }
                 for (int x = startPos.X; x < endPos.X; x++)
                 {
@@ -121,7 +119,7 @@ namespace Diplomatie
                     if (_D.getMap().inBorder(pos))
                     {
 
-                        Vector2 ret = new Vector2(gameArea.X + x * caseSize.X - pStart.X + rec.X,
+                        Vector2 screenPos = new Vector2(gameArea.X + x * caseSize.X - pStart.X + offset.X,
                             gameArea.Y + y * caseSize.Y - pStart.Y);
                         if (M.inBorder(pos))
                         {
@@ -129,12 +127,12 @@ namespace Diplomatie
                             // hides decorations.
                             if (_D.getMap().getFog(pos) < 2)
                             {
-                                drawDeco(ret, pos);
+                                drawDeco(screenPos, pos);
                             }
                             if (_D.getMap().getFog(pos) < 1)
                             {
-                                drawUnit(ret, pos);
-                                drawArrow(ret, pos);
+                                drawUnit(screenPos, pos);
+                                drawArrow(screenPos, pos);
                             }
                         }
                     }
@@ -331,7 +329,7 @@ namespace Diplomatie
         {
             // Water wins over everything. Outside the menu, built tiles that are not fully fogged
             // show their owner.
-            if (_D.getMap().getGround(pos) == 0)
+            if (_D.getMap().getGround(pos) == Ground.Sea)
             {
                 return Color.DarkBlue;
             }
