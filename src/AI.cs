@@ -573,7 +573,7 @@ namespace Diplomatie
                             if (neigh.X != -1 && _Aim[player, neigh.X, neigh.Y] == -1)
                             {
                                 int ground = _D.getMap().getGround(neigh);     
-                                if (ground != 0 && _D.isAlly(player, neigh, false) == false)
+                                if (ground != Ground.Sea && _D.isAlly(player, neigh, false) == false)
                                 {
                                     check[end] = neigh;
                                     ++end;

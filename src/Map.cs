@@ -53,7 +53,7 @@ namespace Diplomatie {
 		internal virtual void setDeco(Point pos, int val) {
 			// Deco is only stored on non-zero ground. Zero ground is the water that isFree
 			// rejects, so water cells keep -1.
-			if (_Ground[pos.X, pos.Y] != 0)
+			if (_Ground[pos.X, pos.Y] != Ground.Sea)
 				_Deco[pos.X, pos.Y] = val;
 		}
 
@@ -118,7 +118,7 @@ namespace Diplomatie {
 		}
 
 		internal bool isFree(Point pos, bool water, bool owner, bool building) {
-			if (!water && _Ground[pos.X, pos.Y] == 0)
+			if (!water && _Ground[pos.X, pos.Y] == Ground.Sea)
 				return false;
 			if (!owner && _Owner[pos.X, pos.Y] != -1)
 				return false;
