@@ -248,7 +248,7 @@ namespace Diplomatie
 			return (_Deco[num, deco]);
 		}
 				
-		internal virtual void addDeco(int num, bool add, int build)
+		internal virtual void addDeco(int num, bool add, int deco)
 		{
 			// A num of -1 resets the network instead of counting.
 			if (num == -1)
@@ -257,9 +257,9 @@ namespace Diplomatie
 				return;
 			}
 			if (add)
-				_Deco[num, build] = _Deco[num, build] + 1;
+				_Deco[num, deco] = _Deco[num, deco] + 1;
 			else
-				_Deco[num, build] = _Deco[num, build] - 1;
+				_Deco[num, deco] = _Deco[num, deco] - 1;
 		}
 		
 		
