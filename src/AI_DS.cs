@@ -31,13 +31,13 @@ namespace Diplomatie
                     {
                         // Units per spawn tile: 1, plus 2 on turns divisible by 5, plus 2 more on
                         // multiples of 10. Turn 5 gives 3; turns 0 and 10 give 5.
-                        int num = 1;
+                        int spawnNb = 1;
                         if (_D.getTurn() % 5 == 0)
-                            num+= 2;
+                            spawnNb+= 2;
                         if (_D.getTurn() % 10 == 0)
-                            num += 2;
+                            spawnNb += 2;
 
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < spawnNb; i++)
                         {
                             // Spell 15 goes on tiles held by an owner other than 24; spell 10 goes
                             // on unowned tiles or tiles of 24.
@@ -108,12 +108,12 @@ namespace Diplomatie
         /// </summary>
         private bool randomAttack(int owner, Point neighbor)
         {
-            int o = _D.getMap().getOwner(neighbor);
+            int target = _D.getMap().getOwner(neighbor);
             // If both owners are below 24, the move goes ahead only 1 time in 10, even onto the
             // mover's own tiles. All other moves go ahead.
-            if (o != -1 && owner < 24 && o < 24)
+            if (target != -1 && owner < 24 && target < 24)
             {
-                if (_D.getRandom().Next(10) == 0 && o < 25)
+                if (_D.getRandom().Next(10) == 0 && target < 25)
                     return true;
                 else
                     return false;
