@@ -86,9 +86,8 @@ namespace Diplomatie
                         // off the map.
                         for (int j = 0; move > 0 && j < 100; j++)
                         {
-                            int dirNb = _D.getMap().getDirNb();
-                            dirNb = _D.getRandom().Next(dirNb);
-                            Point neighbor = _D.getMap().getNeighbor(pos, dirNb);
+                            int dir = _D.getRandom().Next(_D.getMap().getDirNb());
+                            Point neighbor = _D.getMap().getNeighbor(pos, dir);
                             if (neighbor.X != -1)
                             {
                                 if (randomAttack(owner, neighbor))
