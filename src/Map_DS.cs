@@ -29,28 +29,27 @@ namespace Diplomatie
 
             if (spell<5 || (spell>=10 && spell<15))
             {
-                int num = spell + 1;
-                // Only spells 10 to 14 reach here with spell above 5, so spell 12 gives unit type
-                // 3.
+                int addNb = spell + 1;
+                // Only spells 10 to 14 reach here with spell above 5, so spell 12 adds 3 units.
                 if (spell>5)
-                    num = num - 10;
+                    addNb = addNb - 10;
                 if (getOwner(pos)==player && unit<_D.getMaxUnit())
                 {
-                    addUnit(pos, 1, num, false);
+                    addUnit(pos, 1, addNb, false);
                     res = true;
                 }
             }
             else if ((spell>=5 && spell<10) || (spell>=15 && spell<20))
             {
-                int num = spell + 1;
+                int removeNb = spell + 1;
                 // Spell 7 and spell 17 both remove 3 units.
                 if (spell<10)
-                    num = num - 5;
+                    removeNb = removeNb - 5;
                 else
-                    num = num - 15;
+                    removeNb = removeNb - 15;
                 if (getOwner(pos)!=player)
                 {
-                    addUnit(pos, 1, -num, true);
+                    addUnit(pos, 1, -removeNb, true);
                     res = true;
                 }
             }
