@@ -33,12 +33,12 @@ namespace Diplomatie {
 			// The whole stock is spent on cards costing 1 to min(7, remaining), up to 20 cards.
 			// With 8 crops, a first cost of 5 leaves 3, so the next costs 1 to 3. The stock itself
 			// is not reduced.
-			for(int i = 0, crop2 = getResource(num, 0); i < 20 & crop2 > 0; i++) {
-				int nb = 7;
-				if(crop2 < nb) {nb = crop2;}
-				nb = _D.getRandom().Next(nb) + 1;
-				int card = getCard(nb);
-				crop2 -= nb;
+			for(int i = 0, remaining = getResource(num, 0); i < 20 & remaining > 0; i++) {
+				int cost = 7;
+				if(remaining < cost) {cost = remaining;}
+				cost = _D.getRandom().Next(cost) + 1;
+				int card = getCard(cost);
+				remaining -= cost;
 				_Card[num, i] = card;
 			}
 		}
