@@ -29,7 +29,7 @@ internal class Data_DS : Data_EX {
         this.setMap(new Map_DS(this._G, this));
         this.setGenerator(new Generator_DS(this._G, this));
         this.setAI(new AI_DS(this._G, this));
-        this.setPlayer((Player)new Player_DS(this._G, this));
+        this.setPlayer(new Player_DS(this._G, this));
     }
     internal override void setCampaign(){
         int GameKind = this.getGameKind();

@@ -154,7 +154,7 @@ namespace Diplomatie
             Point mapSize = _D.getMap().getSize();
             // Each map case gets an equal share of the minimap width. A 200 px minimap over a
             // 50-wide map gives 4 per case and a pixelScale of 0.25.
-            float caseSize = (float)miniSize / (float)mapSize.X;
+            float caseSize = (float)miniSize / mapSize.X;
             float pixelScale = caseSize / 16f;
             setRectangle(_Pixel);
             // Owner dots are only added in the menu. During play, getMiniMapColor already colours
