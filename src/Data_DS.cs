@@ -32,8 +32,6 @@ internal class Data_DS : Data_EX {
         this.setPlayer(new Player_DS(this._G, this));
     }
     internal override void setCampaign(){
-        int GameKind = this.getGameKind();
-        int MapKind = this.getMapKind();
         this.getPlayer().setNoTeam();
         // Seven seal cells (player 25) around (5,5), then six cells each for players 0 to 5.
         this.setPlayer(new Point(5,5), 25);
@@ -92,11 +90,10 @@ internal class Data_DS : Data_EX {
     }		
     internal override void useCard(int hero, int num, Point pos){
         int spell = this.getPlayer().getCard(hero, num);
-        bool ret = this.getMap().launchSpell(hero, spell, pos);
+        bool launched = this.getMap().launchSpell(hero, spell, pos);
         // Resource 0 is charged and the card slot emptied only when the spell launched.
-        if(ret) {
-            int resNb = this.getCardPrice(spell);
-            this.getPlayer().useResource(hero, 0, resNb);
+        if(launched) {
+            this.getPlayer().useResource(hero, 0, this.getCardPrice(spell));
 
             this.getPlayer().setCard(hero, num, -1);
         }
@@ -162,8 +159,7 @@ internal class Data_DS : Data_EX {
         this.setGameKind(num);
         // Other game kinds only record the kind and load no world.
         if (num == 0 || num == 1) {
-            int Campaign = this._G.getMenu().getCampaign(this.getGameKind());
-            this.setWorld(Campaign);
+            this.setWorld(this._G.getMenu().getCampaign(this.getGameKind()));
             this.launchGame();
         }
     }
@@ -192,18 +188,15 @@ internal class Data_DS : Data_EX {
         this.getPlayer().setNb(6);
     }
     protected override Boolean addPlayer(int player){
-        Point size = this.getMap().getSize();
-        Random rand = this.getRandom();
         int i = 0;
-        Point posp = default (Point);
-        posp = this.getRandomPos(false, false, false);
+        Point pos = this.getRandomPos(false, false, false);
         // Gives up after 500 redraws and returns false, leaving the player unplaced.
-        while(!this.getMap().isFree(posp, false, false, false) && i < 500){
-            posp = this.getRandomPos(false, false, false);
+        while(!this.getMap().isFree(pos, false, false, false) && i < 500){
+            pos = this.getRandomPos(false, false, false);
             i++;
         }
         if(i != 500) {
-            this.setPlayer(posp, player);
+            this.setPlayer(pos, player);
             return true;
         }
         return false;
