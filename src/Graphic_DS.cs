@@ -83,7 +83,6 @@ namespace Diplomatie
                 setRectangle(_Picture[0], unit.X * 3 + anim, 0, 12, 2);
                 draw(_Picture[0], unitPos, unitColor, _G.getZoom() * 0.5f);
 
-                int own = _D.getMap().getOwner(pos);
                 // When none or all of the stack has moved, only the total is shown. Otherwise the
                 // unmoved count sits above the total: 5 units with 2 moved shows 3 over 5.
                 if(moved == 0 || unitNb == 0)
@@ -166,16 +165,13 @@ namespace Diplomatie
                     for(int y = 0; y < mapSize.Y; y++)
                     {
                         Point pos = new Point(x,y);
-                        int deco = _D.getMap().getDeco(pos);
                         int own = _D.getMap().getOwner(pos);
                         if(own != -1)
                         {
-                            pos = new Point(x,y);
                             // An inset of 0.15 on each side with a 0.7 scale centres the dot in
                             // its case (0.15 + 0.7 + 0.15 = 1).
                             Vector2 drawPos = new Vector2(startPos.X + (x + 0.15f) * caseSize, startPos.Y + (y + 0.15f) * caseSize);
-                            Color playerColor = getPlayerColor(own);
-                            draw(_Pixel, drawPos, playerColor, pixelScale * 0.7f);
+                            draw(_Pixel, drawPos, getPlayerColor(own), pixelScale * 0.7f);
                         }
                     }
                 }
