@@ -146,7 +146,7 @@ internal class Data_DS : Data_EX {
     protected override bool checkVictory(){
         // Needs a turn count of at least the map width, for example turn 12 on the default 12x12
         // map.
-        if (this.getTurn() >= this.getMap().getSize().X && this.getPlayer().getDecoNb(24, 0) == 0)
+        if (this.getTurn() >= this.getMap().getSize().X && this.getPlayer().getDecoNb(24, Action.Destroy) == 0)
             return true;
         return false;
     }

@@ -91,12 +91,12 @@ namespace Diplomatie
         internal override void setOwner(Point pos, int team)
         {
             // Decoration counts change only on ground other than 0; -1 means no owner.
-            if (getGround(pos) != 0)
+            if (getGround(pos) != Ground.Sea)
             {
                 if (getOwner(pos) != -1)
-                    _D.getPlayer().addDeco(getOwner(pos), false, 0);
+                    _D.getPlayer().addDeco(getOwner(pos), false, Action.Destroy);
                 if (team != -1)
-                    _D.getPlayer().addDeco(team, true, 0);
+                    _D.getPlayer().addDeco(team, true, Action.Destroy);
             }
             base.setOwner(pos, team);
         }

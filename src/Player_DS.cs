@@ -24,7 +24,7 @@ namespace Diplomatie {
 
 		protected override void updateResource(int num) {
 			// Integer halving: 5 decorations give 6 + 2 = 8 crops.
-			int deco = getDecoNb(num, 0);
+			int deco = getDecoNb(num, Action.Destroy);
 			int crop = 6 + deco / 2;
 			addResource(num, 0, crop);
 			for(int i = 0; i < 20; i++) {
@@ -102,7 +102,7 @@ namespace Diplomatie {
 		public override int getScore(int num) {
 			if(num < 24) {
 				// Crops plus 10 per decoration of kind 0. Indices of 24 and above score 0.
-				return getResource(num, 0) + getDecoNb(num, 0) * 10;
+				return getResource(num, 0) + getDecoNb(num, Action.Destroy) * 10;
 			}
 			return 0;
 		}
