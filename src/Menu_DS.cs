@@ -31,16 +31,16 @@ namespace Diplomatie
         /// <summary>
         /// Return campaign
         /// </summary>
-        /// <param name="num">actual path</param>
-        /// <returns>new path</returns>
+        /// <param name="num">game kind</param>
+        /// <returns>campaign map reached, capped at 0</returns>
         internal override int getCampaign(int num)
         {
-            int pat = base.getCampaign(num);
-            if (pat > 0)
+            int reached = base.getCampaign(num);
+            if (reached > 0)
             {
                 return 0;
             }
-            return pat;
+            return reached;
         }
 
         #endregion
