@@ -52,7 +52,8 @@ namespace Diplomatie
         }
 
         /// <summary>
-        /// True when any neighbour is off the map (X == -1), or, in Classic games only, is sea.
+        /// True when any neighbour is off the map (X == -1), or, in the campaign (game kind 0) only,
+        /// is water.
         /// </summary>
         private bool spawnPoint(Point pos)
         {
@@ -141,7 +142,7 @@ namespace Diplomatie
                             {
                                 Point pos = _D.getRandomPos(false, true, false);
                                 // The target must be the player's own tile or a border tile,
-                                // unless the player has no Destroy decorations.
+                                // unless the player holds no tiles on land.
                                 if (_D.getMap().getOwner(pos) == p || _D.getMap().onBorder(pos, p, false) || _D.getPlayer().getDecoNb(p, Action.Destroy) == 0)
                                 {
                                     // Tiles owned by 25 are never targeted.
