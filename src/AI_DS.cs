@@ -31,13 +31,13 @@ namespace Diplomatie
                     {
                         // Units per spawn tile: 1, plus 2 on turns divisible by 5, plus 2 more on
                         // multiples of 10. Turn 5 gives 3; turns 0 and 10 give 5.
-                        int num = 1;
+                        int spawnNb = 1;
                         if (_D.getTurn() % 5 == 0)
-                            num+= 2;
+                            spawnNb+= 2;
                         if (_D.getTurn() % 10 == 0)
-                            num += 2;
+                            spawnNb += 2;
 
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < spawnNb; i++)
                         {
                             // Spell 15 goes on tiles held by an owner other than 24; spell 10 goes
                             // on unowned tiles or tiles of 24.
@@ -52,7 +52,8 @@ namespace Diplomatie
         }
 
         /// <summary>
-        /// True when any neighbour is off the map (X == -1), or, in Classic games only, is sea.
+        /// True when any neighbour is off the map (X == -1), or, in the campaign (game kind 0) only,
+        /// is water.
         /// </summary>
         private bool spawnPoint(Point pos)
         {
@@ -86,9 +87,8 @@ namespace Diplomatie
                         // off the map.
                         for (int j = 0; move > 0 && j < 100; j++)
                         {
-                            int dirNb = _D.getMap().getDirNb();
-                            dirNb = _D.getRandom().Next(dirNb);
-                            Point neighbor = _D.getMap().getNeighbor(pos, dirNb);
+                            int dir = _D.getRandom().Next(_D.getMap().getDirNb());
+                            Point neighbor = _D.getMap().getNeighbor(pos, dir);
                             if (neighbor.X != -1)
                             {
                                 if (randomAttack(owner, neighbor))
@@ -108,12 +108,12 @@ namespace Diplomatie
         /// </summary>
         private bool randomAttack(int owner, Point neighbor)
         {
-            int o = _D.getMap().getOwner(neighbor);
+            int target = _D.getMap().getOwner(neighbor);
             // If both owners are below 24, the move goes ahead only 1 time in 10, even onto the
             // mover's own tiles. All other moves go ahead.
-            if (o != -1 && owner < 24 && o < 24)
+            if (target != -1 && owner < 24 && target < 24)
             {
-                if (_D.getRandom().Next(10) == 0 && o < 25)
+                if (_D.getRandom().Next(10) == 0 && target < 25)
                     return true;
                 else
                     return false;
@@ -142,7 +142,7 @@ namespace Diplomatie
                             {
                                 Point pos = _D.getRandomPos(false, true, false);
                                 // The target must be the player's own tile or a border tile,
-                                // unless the player holds no tile.
+                                // unless the player holds no tiles on land.
                                 if (_D.getMap().getOwner(pos) == p || _D.getMap().onBorder(pos, p, false) || _D.getPlayer().getDecoNb(p, DecoCount.Tiles) == 0)
                                 {
                                     // Tiles owned by 25 are never targeted.
