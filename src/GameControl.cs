@@ -222,8 +222,8 @@ namespace Diplomatie{
 				(cursor.X < pos.X + 90 & cursor.Y < pos.Y + 90) ){
 				// The minimap is 90 pixels square. Example: with mapSize.X 60, scale is 1.5, so 45
 				// pixels in gives tile 30.
-				float masterScale = 90f / G.mapSize.X;
-				Vector2 coord = new Vector2((cursor.X - pos.X)/masterScale, (cursor.Y - pos.Y)/masterScale);
+				float scale = 90f / G.mapSize.X;
+				Vector2 coord = new Vector2((cursor.X - pos.X)/scale, (cursor.Y - pos.Y)/scale);
 				// Held, not new, press, so dragging keeps moving the view.
 				if(checkMousePress("Left", false)){
 					Point tl = new Point((int)(coord.X * G.caseSize.X), (int)(coord.Y * G.caseSize.Y));
