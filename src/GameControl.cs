@@ -163,10 +163,10 @@ namespace Diplomatie{
 							if(D.caseSelect.Y == 13)
 								D.changeGround(cursor, D.player);
 							else{
-								bool b = D.createBuilding(cursor, D.player, D.caseSelect.Y);
+								bool built = D.createBuilding(cursor, D.player, D.caseSelect.Y);
 								// The dialogue lines are queued only when the building was really
 								// created.
-								if(b){
+								if(built){
 									if(D.caseSelect.Y == 5){
 										D.getTexte().setDialogue(4);
 										D.getTexte().setDialogue(5);
