@@ -370,12 +370,11 @@ namespace Diplomatie{
 		}	
 		
 		private bool checkPress(bool stateNew, bool stateOld, bool newPress){
-			bool key = stateNew;
 			if(newPress){
 				if(!stateOld)
-					return key;
+					return stateNew;
 			}
-			else return key;
+			else return stateNew;
 			return false;
 		}
 		
