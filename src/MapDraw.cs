@@ -33,14 +33,14 @@ namespace Diplomatie {
 
 
         internal void highDraw() {
-            for(int a=0; a<3; a++)
-                drawCases(a);
+            for(int pass=0; pass<3; pass++)
+                drawCases(pass);
 
         }
 
 
-        private void drawCases(int num) {
-            switch(num) {
+        private void drawCases(int pass) {
+            switch(pass) {
                 case 0:
                 case 3:
                     // Pass 0 uses the ground sheet at the current zoom and pass 2 uses its base
@@ -79,7 +79,7 @@ namespace Diplomatie {
                     screenPos = new Vector2(100+ i * G.caseSize.X - pos.X + screenDecal.X, j * G.caseSize.Y - pos.Y);
 
                     if(D.getMap().inBorder(casePos)) {
-                        switch(num) {
+                        switch(pass) {
                             case 0:
                                 drawGround(screenPos, casePos);
                                 break;
