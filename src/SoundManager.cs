@@ -40,10 +40,10 @@ namespace Diplomatie{
 		}
 		
 		internal void chooseMusic(){
-			int random = D.getRandom().Next(3);
+			int random = D.getRandom().Next(musicNb);
 			// Needs at least two songs, or this loop never ends.
 			while(songNum == random)
-				random = D.getRandom().Next(3);
+				random = D.getRandom().Next(musicNb);
 			songNum = random;
 			playMusic(songNum);
 		}
