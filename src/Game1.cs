@@ -223,7 +223,7 @@ namespace Diplomatie
             {//on replace la fenètre au centre de l'écran
                 Point pos = D.getWindowManager().getScreenSize();//on replace la fenetre au centre de l'écran
                 p = new Point(p.X + pos.X / 2, p.Y + pos.Y / 2);
-                p = new Point((int)(p.X / 2), (int)(p.Y / 2));
+                p = new Point(p.X / 2, p.Y / 2);
                 D.getWindowManager().setPos(p);
             }
             // masterScale only moves between 0.5 and 1 in factors of 2; a step past either bound
