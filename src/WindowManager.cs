@@ -69,8 +69,8 @@ namespace Diplomatie {
         internal void setPos(Point pos) {
             // Centres the view on the given pixel point, so the point ends up half the view size
             // from the top-left corner.
-            this.pos.X = pos.X - size.X / 2; ;
-            this.pos.Y = pos.Y - size.Y / 2; ;
+            this.pos.X = pos.X - size.X / 2;
+            this.pos.Y = pos.Y - size.Y / 2;
 
             checkBorder();
             update();
