@@ -163,10 +163,10 @@ namespace Diplomatie{
 							if(D.caseSelect.Y == 13)
 								D.changeGround(cursor, D.player);
 							else{
-								bool b = D.createBuilding(cursor, D.player, D.caseSelect.Y);
+								bool built = D.createBuilding(cursor, D.player, D.caseSelect.Y);
 								// The dialogue lines are queued only when the building was really
 								// created.
-								if(b){
+								if(built){
 									if(D.caseSelect.Y == 5){
 										D.getTexte().setDialogue(4);
 										D.getTexte().setDialogue(5);
@@ -222,8 +222,8 @@ namespace Diplomatie{
 				(cursor.X < pos.X + 90 & cursor.Y < pos.Y + 90) ){
 				// The minimap is 90 pixels square. Example: with mapSize.X 60, scale is 1.5, so 45
 				// pixels in gives tile 30.
-				float masterScale = 90f / G.mapSize.X;
-				Vector2 coord = new Vector2((cursor.X - pos.X)/masterScale, (cursor.Y - pos.Y)/masterScale);
+				float scale = 90f / G.mapSize.X;
+				Vector2 coord = new Vector2((cursor.X - pos.X)/scale, (cursor.Y - pos.Y)/scale);
 				// Held, not new, press, so dragging keeps moving the view.
 				if(checkMousePress("Left", false)){
 					Point tl = new Point((int)(coord.X * G.caseSize.X), (int)(coord.Y * G.caseSize.Y));
@@ -370,12 +370,11 @@ namespace Diplomatie{
 		}	
 		
 		private bool checkPress(bool stateNew, bool stateOld, bool newPress){
-			bool key = stateNew;
 			if(newPress){
 				if(!stateOld)
-					return key;
+					return stateNew;
 			}
-			else return key;
+			else return stateNew;
 			return false;
 		}
 		
