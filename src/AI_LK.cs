@@ -98,15 +98,15 @@ namespace Diplomatie
             Point size = M.getSize();
             Point NewPos = new Point(Rand.Next(size.X), Rand.Next(size.Y));
             int owner = _D.getMap().getOwner(NewPos);
-            bool noEnoughLocalInfluence = _D.getMap().isOnlyInfluence(NewPos);
+            bool onlyInfluence = _D.getMap().isOnlyInfluence(NewPos);
             if (owner != -1 && !_G.getNetwork().isPlaying(owner))
             {
                 int deco = _D.getMap().getDeco(NewPos);
                 if (deco != 2 && deco != 3)
                 {
-                    // With enough local influence, the resource buildings and the kinds 6 and 17
-                    // are cleared with action 3.
-                    if (!noEnoughLocalInfluence && deco >= 4)
+                    // Where rivals share the influence, the resource buildings and the kinds 6 and
+                    // 17 are cleared with action 3.
+                    if (!onlyInfluence && deco >= 4)
                     {
                         deco = _D.getMap().getDeco(NewPos);
                         if (deco == 5 || deco == 9 || deco == 13
@@ -119,7 +119,7 @@ namespace Diplomatie
                     {
                         _D.interact(owner, NewPos, 3, -1, false);
                     }
-                    if (noEnoughLocalInfluence)
+                    if (onlyInfluence)
                     {
                         deco = _D.getMap().getDeco(NewPos);
                         // The influence needed to clear doubles per tier: tier 4 needs more than
@@ -158,9 +158,9 @@ namespace Diplomatie
                             Builded = _D.interact(owner, NewPos, 0, 4, false);
                         }
                     }
-                    // Interior tiles with low influence get a resource building. Resource 3 is
+                    // Uncontested interior tiles get a resource building. Resource 3 is
                     // preferred, then 2, then 1.
-                    if (noEnoughLocalInfluence && !_D.getMap().onBorder(NewPos, owner, true))
+                    if (onlyInfluence && !_D.getMap().onBorder(NewPos, owner, true))
                     {
                         if (!Builded)
                         {
