@@ -185,7 +185,7 @@ namespace Diplomatie
             Vector2 realCase;
             // Pixels per case come from the map width alone and are used for both axes.
             float size = (float)(miniSize) / (float)s.X;
-            float half = size / 16;
+            float caseScale = size / 16;
             setRectangle(_Pixel);
             // Huts are marked only while a menu is open.
             if (_G.getMenu().inMenu())
@@ -196,17 +196,17 @@ namespace Diplomatie
                     {
                         casePos = new Point(x, y);
                         int deco = _D.getMap().getDeco(casePos);
-                        int oldOwner = _D.getMap().getOwner(casePos);
+                        int owner = _D.getMap().getOwner(casePos);
                         if (deco == (int)EDeco.HUT)
                         {
                             casePos = new Point(x, y);
                             // A black square at twice the scale, shifted half a case up and left,
                             // is drawn first so the owner colour drawn over it keeps a dark frame.
                             realCase = new Vector2(startPos.X + ((float)(x) - 0.5f) * size, startPos.Y + ((float)(y) - 0.5f) * size);
-                            draw(_Pixel, realCase, Color.Black, half * 2);
+                            draw(_Pixel, realCase, Color.Black, caseScale * 2);
                             realCase = new Vector2(startPos.X + ((float)(x)) * size, startPos.Y + ((float)(y)) * size);
-                            Color key = getPlayerColor(oldOwner);
-                            draw(_Pixel, realCase, key, half);
+                            Color key = getPlayerColor(owner);
+                            draw(_Pixel, realCase, key, caseScale);
                         }
                     }
                 }
@@ -221,12 +221,12 @@ namespace Diplomatie
                 // An X of -1 means the direction leads off the map.
                 if (neighbor.X != -1)
                 {
-                    drawKingdomgBorder(screenPos, pos, i, neighbor);
+                    drawKingdomBorder(screenPos, pos, i, neighbor);
                     drawBuildingBorder(screenPos, pos, i, neighbor);
                 }
             }
         }
-        void drawKingdomgBorder(Vector2 screenPos, Point pos, int dir, Point neighbor)
+        void drawKingdomBorder(Vector2 screenPos, Point pos, int dir, Point neighbor)
         {
             Map m = _D.getMap();
             int owner = m.getOwner(pos);
@@ -392,8 +392,8 @@ namespace Diplomatie
 
                 // The AI sheet is 9 frames in one row, three per level, and the first frame of the
                 // current level is shown.
-                int num = _D.getAILevel() * 3;
-                setRectangle(_AI, num, 0, 9, 1);
+                int frame = _D.getAILevel() * 3;
+                setRectangle(_AI, frame, 0, 9, 1);
                 draw(_AI, new Vector2(175, 492), Color.White, 0.6f);
 
                 for (int i = 0; i < 3; i++)
