@@ -184,7 +184,7 @@ namespace Diplomatie
             Point casePos;
             Vector2 realCase;
             // Pixels per case come from the map width alone and are used for both axes.
-            float size = (float)(miniSize) / (float)s.X;
+            float size = (float)miniSize / s.X;
             float caseScale = size / 16;
             setRectangle(_Pixel);
             // Huts are marked only while a menu is open.
@@ -202,9 +202,9 @@ namespace Diplomatie
                             casePos = new Point(x, y);
                             // A black square at twice the scale, shifted half a case up and left,
                             // is drawn first so the owner colour drawn over it keeps a dark frame.
-                            realCase = new Vector2(startPos.X + ((float)(x) - 0.5f) * size, startPos.Y + ((float)(y) - 0.5f) * size);
+                            realCase = new Vector2(startPos.X + (x - 0.5f) * size, startPos.Y + (y - 0.5f) * size);
                             draw(_Pixel, realCase, Color.Black, caseScale * 2);
-                            realCase = new Vector2(startPos.X + ((float)(x)) * size, startPos.Y + ((float)(y)) * size);
+                            realCase = new Vector2(startPos.X + x * size, startPos.Y + y * size);
                             Color key = getPlayerColor(owner);
                             draw(_Pixel, realCase, key, caseScale);
                         }

@@ -159,7 +159,7 @@ namespace Diplomatie
 					else if (B > 0)
 					{
 						// Button B picks trade index B-1.
-						_D.getPlayer().changeTrade(us, (int)(B-1));
+						_D.getPlayer().changeTrade(us, B-1);
 						_G.getText().setDialog(16);
 					}
 				}
