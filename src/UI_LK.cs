@@ -19,9 +19,9 @@ namespace Diplomatie
 			// game area.
 			if (M.getPage() > 10)
 			{
-				Point MP = getCursor();
+				Point cursor = getCursor();
 
-				if (!_G.inGameArea(MP))
+				if (!_G.inGameArea(cursor))
 				{
 					return;
 				}
@@ -35,53 +35,53 @@ namespace Diplomatie
 		{
 			int us = _G.getNetwork().getUs();
 
-			Point mp = _D.getCursorCase();
+			Point casePos = _D.getCursorCase();
 
-			bool b = check("A", true, true);
+			bool pressed = check("A", true, true);
 
-			if (b && _D.getMap().inBorder(mp))
+			if (pressed && _D.getMap().inBorder(casePos))
 			{
-				Point tp = _D.getSelect();
+				Point select = _D.getSelect();
 
 				// An X of -2 marks a pending build order whose type sits in Y, as set from page
 				// 11. -1 means nothing is selected, and any other X is a selected tile.
-				if (tp.X == -2)
+				if (select.X == -2)
 				{
 					// Type 14 goes through interact mode 2 with value 1. Every other type goes
 					// through mode 0 with the type itself.
-					if (tp.Y == 14)
+					if (select.Y == 14)
 					{
-						_D.interact(us, mp, 2, 1, false);
+						_D.interact(us, casePos, 2, 1, false);
 					}
 					else
 					{
-						_D.interact(us, mp, 0, tp.Y, false);
+						_D.interact(us, casePos, 0, select.Y, false);
 					}
 				}
 				else
 				{
-					_D.getMap().getDeco(mp);
+					_D.getMap().getDeco(casePos);
 
-					int owner = _D.getMap().getOwner(mp);
+					int owner = _D.getMap().getOwner(casePos);
 
 					if (owner == us)
 					{
 						_G.getMenu().setPage(12);
-						_D.setSelect(mp);
+						_D.setSelect(casePos);
 						_G.getText().setDialog(15);
 					}
 					else if (owner != -1 && owner != us)
 					{
 						_G.getMenu().setPage(13);
-						_D.setSelect(mp);
+						_D.setSelect(casePos);
 						_G.getText().setDialog(20);
 					}
 				}
 			}
 
-			b = check("B", true, true);
+			pressed = check("B", true, true);
 
-			if (b && _G.getText().noDialogue())
+			if (pressed && _G.getText().noDialogue())
 			{
 				// B first clears any selection and returns to page 11. Only when nothing is
 				// selected does it act on the tile: mode 3 on our own tile whose deco is 4 or
@@ -91,15 +91,15 @@ namespace Diplomatie
 					_D.setSelect(new Point(-1, -1));
 					_G.getMenu().setPage(11);
 				}
-				else if (_D.getMap().inBorder(mp))
+				else if (_D.getMap().inBorder(casePos))
 				{
-					int owner = _D.getMap().getOwner(mp);
+					int owner = _D.getMap().getOwner(casePos);
 					if (us == owner)
 					{
-						int d = _D.getMap().getDeco(mp);
-						if (d >= 4)
+						int deco = _D.getMap().getDeco(casePos);
+						if (deco >= 4)
 						{
-							_D.interact(owner, mp, 3, -1, false);
+							_D.interact(owner, casePos, 3, -1, false);
 						}
 					}
 
@@ -112,33 +112,33 @@ namespace Diplomatie
 			int us = _G.getNetwork().getUs();
 
 			Menu M = _G.getMenu();
-			int P = M.getPage();
+			int page = M.getPage();
 			base.checkPagePress();
 
-			int B = M.getButton();
+			int button = M.getButton();
 
 
-			if (P == 11)
+			if (page == 11)
 			{
-				if (check("A", true, true) && B > 0)
+				if (check("A", true, true) && button > 0)
 				{
 
-					if (B == 17)
+					if (button == 17)
 					{
 						_D.setDisplay(1 - _D.getDisplay());
 					}
 					else
 					{
 						// These buttons do nothing on page 11.
-						if (B ==4 || B ==8 || B ==12 ||B ==16|| B==15)
+						if (button ==4 || button ==8 || button ==12 ||button ==16|| button==15)
 						{
 
 						}
 						else
 						{
-							// Button B gives build type B+3, for example button 1 gives type 4 and
+							// Button n gives build type n+3, for example button 1 gives type 4 and
 							// button 14 gives type 17.
-							int type = 4+B -1;
+							int type = 4+button -1;
 							_D.setSelect(new Point (-2,type));
 							_G.getText().setDialog(8);
 						}
@@ -148,36 +148,36 @@ namespace Diplomatie
 				return;
 
 			}
-			else if (P == 12)
+			else if (page == 12)
 			{
 				if (check("A", true, true))
 				{
-					if (B == 4)
+					if (button == 4)
 					{
 						_D.setDisplay(1 - _D.getDisplay());
 					}
-					else if (B > 0)
+					else if (button > 0)
 					{
-						// Button B picks trade index B-1.
-						_D.getPlayer().changeTrade(us, B-1);
+						// Button n picks trade index n-1.
+						_D.getPlayer().changeTrade(us, button-1);
 						_G.getText().setDialog(16);
 					}
 				}
 				return;
 			}
-			else if (P == 13)
+			else if (page == 13)
 			{
 				if (check("A", true, true))
 				{
-					if (B == 4)
+					if (button == 4)
 					{
 						_D.setDisplay(1 - _D.getDisplay());
 					}
-					else if (B > 0)
+					else if (button > 0)
 					{
-						int o = _D.getMap().getOwner( _D.getSelect());
-						// Button B sets treaty level B-1 toward the owner of the selected tile.
-						_D.getPlayer().setTreaty(us, o, B - 1);
+						int owner = _D.getMap().getOwner( _D.getSelect());
+						// Button n sets treaty level n-1 toward the owner of the selected tile.
+						_D.getPlayer().setTreaty(us, owner, button - 1);
 						if (_D.getPlayer().getTreaty(0,4)==1)
 						{
 							_G.getText().setDialog(21);
