@@ -186,8 +186,8 @@ namespace Diplomatie
             // draw is made in one place.
             if (!_G.getNetwork().isClient())
             {
-                int num = getRandom().Next(getMap().getDirNb());
-                Point newPos = getMap().getNeighbor(pos, num);
+                int dir = getRandom().Next(getMap().getDirNb());
+                Point newPos = getMap().getNeighbor(pos, dir);
                 getMap().setGround(newPos, 1);
                 getMap().setDeco(newPos, 1);
             }
@@ -311,10 +311,10 @@ namespace Diplomatie
                 {
                     if (getMap().getDeco(newPos) == 1 + 4 * level)
                     {
-                        int player2 = getMap().getOwner(newPos);
-                        if (player2 != -1)
+                        int owner = getMap().getOwner(newPos);
+                        if (owner != -1)
                         {
-                            getPlayer().addDeco(player2, add, level);
+                            getPlayer().addDeco(owner, add, level);
                         }
                     }
                 }

@@ -63,7 +63,7 @@ namespace Diplomatie
 		override internal void updateOwner()
 		{
 			Point size = getSize();
-			bool newTurn = false;
+			bool newPass = false;
 			for (int x = 0; x < size.X; x++)
 			{
 				for (int y = 0; y < size.Y; y++)
@@ -95,7 +95,7 @@ namespace Diplomatie
 									{
 										_D.updateEffect(pos, newOwner.X, deco, true);
 									}
-									newTurn = true;
+									newPass = true;
 								}
 							}
 						}
@@ -111,13 +111,13 @@ namespace Diplomatie
 								{
 									_D.updateEffect(pos, owner, deco, false);
 								}
-								newTurn = true;
+								newPass = true;
 							}
 						}
 					}
 				}
 			}
-			if (newTurn)
+			if (newPass)
 			{
 				updateOwner();
 			}
@@ -206,16 +206,16 @@ namespace Diplomatie
 		override internal bool isOnlyInfluence(Point pos)
 		{
 
-			int notNull = -1;
+			int first = -1;
 			for (int p = 0; p < _D.getPlayer().getNb(); p++)
 			{
 				if (_Influence[pos.X, pos.Y, p] > 0)
 				{
-					if (notNull == -1)
+					if (first == -1)
 					{
-						notNull = p;
+						first = p;
 					}
-					else if (_D.getPlayer().getTreaty(notNull, p) < 1)
+					else if (_D.getPlayer().getTreaty(first, p) < 1)
 					{
 						return false;
 					}
@@ -223,7 +223,7 @@ namespace Diplomatie
 				}
 			}
 
-			if (notNull == -1)
+			if (first == -1)
 			{
 				return false;
 			}

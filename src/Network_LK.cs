@@ -60,8 +60,8 @@ namespace Diplomatie
 
         internal override void sendInteract(int player, Point pos, int action, int kind)
         {
-            int player2 = _D.getMap().getOwner(pos);
-            int treaty = _D.getPlayer().getTreaty(player2, player);
+            int owner = _D.getMap().getOwner(pos);
+            int treaty = _D.getPlayer().getTreaty(owner, player);
             if (isServer() || (isClient() && (action == 3 && treaty==2 || action!=3 && treaty > 0)))
             {
                 if (!_G.getMenu().inMenu())
