@@ -20,19 +20,19 @@ namespace Diplomatie {
 
             float scale = 0.5f;
             for (int i = 0; i < 4; i++) {
-                addButton(11, new Vector2(2.0f,  472 + i * 31), 2, scale, "");
-                addButton(11, new Vector2(33.0f, 472 + i * 31), 2, scale, "");
-                addButton(11, new Vector2(64.0f, 472 + i * 31), 2, scale, "");
-                addButton(11, new Vector2(95.0f, 472 + i * 31), 2, scale, "");
+                addButton((int)EMenu.build, new Vector2(2.0f,  472 + i * 31), 2, scale, "");
+                addButton((int)EMenu.build, new Vector2(33.0f, 472 + i * 31), 2, scale, "");
+                addButton((int)EMenu.build, new Vector2(64.0f, 472 + i * 31), 2, scale, "");
+                addButton((int)EMenu.build, new Vector2(95.0f, 472 + i * 31), 2, scale, "");
             }
-            addButton(12, new Vector2(25.0f, 495), 0, 0.5f, "");
-            addButton(12, new Vector2(25.0f, 530), 0, 0.5f, "");
-            addButton(12, new Vector2(25.0f, 565), 0, 0.5f, "");
+            addButton((int)EMenu.trade, new Vector2(25.0f, 495), 0, 0.5f, "");
+            addButton((int)EMenu.trade, new Vector2(25.0f, 530), 0, 0.5f, "");
+            addButton((int)EMenu.trade, new Vector2(25.0f, 565), 0, 0.5f, "");
             // These kind-13 buttons sit at exactly the same positions as the kind-12 buttons
             // above.
-            addButton(13, new Vector2(25.0f, 495), 0, 0.5f, "");
-            addButton(13, new Vector2(25.0f, 530), 0, 0.5f, "");
-            addButton(13, new Vector2(25.0f, 565), 0, 0.5f, "");
+            addButton((int)EMenu.select, new Vector2(25.0f, 495), 0, 0.5f, "");
+            addButton((int)EMenu.select, new Vector2(25.0f, 530), 0, 0.5f, "");
+            addButton((int)EMenu.select, new Vector2(25.0f, 565), 0, 0.5f, "");
             
             // Kinds 10 to 15 each get one button, all at (760, 0) with scale 0.3.
             for (int i = 10; i <= 15; i++) {

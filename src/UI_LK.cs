@@ -66,13 +66,13 @@ namespace Diplomatie
 
 					if (owner == us)
 					{
-						_G.getMenu().setPage(12);
+						_G.getMenu().setPage((int)EMenu.trade);
 						_D.setSelect(casePos);
 						_G.getText().setDialog(15);
 					}
 					else if (owner != -1 && owner != us)
 					{
-						_G.getMenu().setPage(13);
+						_G.getMenu().setPage((int)EMenu.select);
 						_D.setSelect(casePos);
 						_G.getText().setDialog(20);
 					}
@@ -89,7 +89,7 @@ namespace Diplomatie
 				if (_D.getSelect().X != -1)
 				{
 					_D.setSelect(new Point(-1, -1));
-					_G.getMenu().setPage(11);
+					_G.getMenu().setPage((int)EMenu.build);
 				}
 				else if (_D.getMap().inBorder(casePos))
 				{
@@ -118,7 +118,7 @@ namespace Diplomatie
 			int button = M.getButton();
 
 
-			if (page == 11)
+			if (page == (int)EMenu.build)
 			{
 				if (check("A", true, true) && button > 0)
 				{
@@ -148,7 +148,7 @@ namespace Diplomatie
 				return;
 
 			}
-			else if (page == 12)
+			else if (page == (int)EMenu.trade)
 			{
 				if (check("A", true, true))
 				{
@@ -165,7 +165,7 @@ namespace Diplomatie
 				}
 				return;
 			}
-			else if (page == 13)
+			else if (page == (int)EMenu.select)
 			{
 				if (check("A", true, true))
 				{
