@@ -11,7 +11,7 @@ namespace Diplomatie {
         }
 
         /// <summary>
-        /// Base buttons are added first. The loop adds a 4x4 grid of kind-11 buttons on a 31-pixel
+        /// Base buttons are added first. The loop adds a 4x4 grid of page-11 buttons on a 31-pixel
         /// pitch, at x 2, 33, 64, 95 and y 472, 503, 534, 565.
         /// </summary>
         public override void init() {
@@ -28,13 +28,13 @@ namespace Diplomatie {
             addButton((int)EMenu.trade, new Vector2(25.0f, 495), 0, 0.5f, "");
             addButton((int)EMenu.trade, new Vector2(25.0f, 530), 0, 0.5f, "");
             addButton((int)EMenu.trade, new Vector2(25.0f, 565), 0, 0.5f, "");
-            // These kind-13 buttons sit at exactly the same positions as the kind-12 buttons
+            // These page-13 buttons sit at exactly the same positions as the page-12 buttons
             // above.
             addButton((int)EMenu.select, new Vector2(25.0f, 495), 0, 0.5f, "");
             addButton((int)EMenu.select, new Vector2(25.0f, 530), 0, 0.5f, "");
             addButton((int)EMenu.select, new Vector2(25.0f, 565), 0, 0.5f, "");
             
-            // Kinds 10 to 15 each get one button, all at (760, 0) with scale 0.3.
+            // Pages 10 to 15 each get one button, all at (760, 0) with scale 0.3.
             for (int i = 10; i <= 15; i++) {
                 addButton(i, new Vector2(760.0f, 0), 2, 0.3f, "");
             }
