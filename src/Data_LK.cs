@@ -33,10 +33,10 @@ namespace Diplomatie
                     // Action 2 with type 1 is tested instead when the selection is 14.
                     Point price = getPrice(us, pos, 0, getSelect().Y);
                     bool ok = isPosOk(us, pos, 0, getSelect().Y);
-                    if (getSelect().Y == 14)
+                    if (getSelect().Y == (int)EButtonBar.price)
                     {
-                        price = getPrice(us, pos, 2, 1);
-                        ok = isPosOk(us, pos, 2, 1);
+                        price = getPrice(us, pos, (int)EBuild.knights, (int)EResource.murder);
+                        ok = isPosOk(us, pos, (int)EBuild.knights, (int)EResource.murder);
                     }
                     // 1 means allowed and affordable, 2 means allowed but short of the resource,
                     // and 3 means not allowed. 0 means in a menu, or not in this placement mode.

@@ -49,9 +49,9 @@ namespace Diplomatie
 				{
 					// Type 14 goes through interact mode 2 with value 1. Every other type goes
 					// through mode 0 with the type itself.
-					if (select.Y == 14)
+					if (select.Y == (int)EButtonBar.price)
 					{
-						_D.interact(us, casePos, 2, 1, false);
+						_D.interact(us, casePos, (int)EBuild.knights, (int)EResource.murder, false);
 					}
 					else
 					{
@@ -138,7 +138,7 @@ namespace Diplomatie
 						{
 							// Button n gives build type n+3, for example button 1 gives type 4 and
 							// button 14 gives type 17.
-							int type = 4+button -1;
+							int type = (int)EHUD.building+button -1;
 							_D.setSelect(new Point (-2,type));
 							_G.getText().setDialog(8);
 						}
