@@ -32,7 +32,7 @@ namespace Diplomatie
             setSpeaker(10, new Point(0, 0));
             setSpeaker(11, new Point(0, 0));
             setSpeaker(12, new Point(0, 1));
-            setSpeaker(24, new Point(0, 0));
+            setSpeaker((int)EDialog.begin_border, new Point(0, 0));
             setSpeaker(25, new Point(0, 2));
             setSpeaker(13, new Point(1, 0));
             setSpeaker(14, new Point(1, 0));
