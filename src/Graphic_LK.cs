@@ -93,7 +93,6 @@ namespace Diplomatie
         }
         private void drawTempBuilding()
         {
-            int player = _G.getNetwork().getUs();
             Vector2 caseSize = _D.getCaseSize();
             Point select = _D.getSelect();
             Rectangle zone = _G.getGameArea();
@@ -199,7 +198,6 @@ namespace Diplomatie
                         int owner = _D.getMap().getOwner(casePos);
                         if (deco == (int)EDeco.HUT)
                         {
-                            casePos = new Point(x, y);
                             // A black square at twice the scale, shifted half a case up and left,
                             // is drawn first so the owner colour drawn over it keeps a dark frame.
                             realCase = new Vector2(startPos.X + (x - 0.5f) * size, startPos.Y + (y - 0.5f) * size);
@@ -438,7 +436,6 @@ namespace Diplomatie
                 Point casePos = _D.getCursorCase();
                 if(_D.getMap().inBorder(casePos))
                 {
-                    int player = _D.getMap().getOwner(casePos);  
                     build = _D.getMap().getDeco(casePos);
                     drawHelp(build, casePos);
                 }
@@ -591,7 +588,6 @@ namespace Diplomatie
         protected override void drawPageScore()
         {
             base.drawPageScore();
-            int player = _G.getNetwork().getUs();
 
             Vector2 startPos;
             string s;

@@ -16,7 +16,6 @@ namespace Diplomatie {
         /// </summary>
         public override void init() {
             base.init();
-            Text _T = _G.getText();
 
             float scale = 0.5f;
             for (int i = 0; i < 4; i++) {

@@ -30,7 +30,6 @@ namespace Diplomatie
 
         protected override void readMap(NetIncomingMessage msg)
         {
-            _D.getMap();
             Point size = new Point(msg.ReadInt32(),msg.ReadInt32());
             // Each cell carries three Int32 values, followed by one Int32 for the player count
             long remainingBits = (long)msg.LengthBits - (long)msg.Position;

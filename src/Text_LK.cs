@@ -97,7 +97,6 @@ namespace Diplomatie
         {
             int gameKind = _D.getGameKind();
             int map = _D.getMapKind();
-            Text T = _G.getText();
             if (gameKind == 0)
             {
                 if (map == 0)

@@ -60,8 +60,6 @@ namespace Diplomatie
 				}
 				else
 				{
-					_D.getMap().getDeco(casePos);
-
 					int owner = _D.getMap().getOwner(casePos);
 
 					if (owner == us)
