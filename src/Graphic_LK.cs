@@ -254,27 +254,27 @@ namespace Diplomatie
         }
         void drawBuildingBorder(Vector2 screenPos, Point pos, int dir, Point neighbor)
         {
-            int build = _D.getCursorType();
-            Point select = _D.getCursorCase();
+            int cursorType = _D.getCursorType();
+            Point cursorCase = _D.getCursorCase();
             // Outlines the area around the cursor case for cursor types 1 and 2. It also does so
             // when both the selection and the cursor are on the map and the cursor case holds a
             // hut or a higher deco.
-            if (build == 1 || build == 2 || (_D.getMap().inBorder(_D.getSelect()) && _D.getMap().inBorder(select) && _D.getMap().getDeco(select) >= (int)EDeco.HUT))
+            if (cursorType == 1 || cursorType == 2 || (_D.getMap().inBorder(_D.getSelect()) && _D.getMap().inBorder(cursorCase) && _D.getMap().getDeco(cursorCase) >= (int)EDeco.HUT))
             {
-                int action = _D.getMap().getDeco(select);
+                int build = _D.getMap().getDeco(cursorCase);
                 // A building picked from the bar takes the place of whatever stands on the case.
                 if (_D.getSelect().X == -2)
-                    action = _D.getSelect().Y;
-                // Radius of the outline. 0 outlines the case alone, howes use 1, and an action
-                // divisible by 4 uses action / 4 + 1, so 8 gives 3.
+                    build = _D.getSelect().Y;
+                // Radius of the outline. 0 outlines the case alone, howes use 1, and a build
+                // divisible by 4 uses build / 4 + 1, so 8 gives 3.
                 int size = 0;
-                if (action == (int)EAction.howe1 || action == (int)EAction.howe2 || action == (int)EAction.howe3)
+                if (build == (int)EAction.howe1 || build == (int)EAction.howe2 || build == (int)EAction.howe3)
                     size = 1;
-                if (action % 4 == 0)
-                    size = action / 4 + 1;
+                if (build % 4 == 0)
+                    size = build / 4 + 1;
                 // An edge belongs to the outline when this case is one step outside the radius and
                 // its neighbour is just inside.
-                if (_D.getMap().getDistance(pos, select) == size + 1 && _D.getMap().getDistance(neighbor, select) == size)
+                if (_D.getMap().getDistance(pos, cursorCase) == size + 1 && _D.getMap().getDistance(neighbor, cursorCase) == size)
                 {
                     draw(_Border[dir], screenPos, Color.Black, _G.getZoom());
                 }
