@@ -129,7 +129,7 @@ namespace Diplomatie
 		/// </summary>
 		Point getNewOwner(Point pos, int owner)
 		{
-			Point t = new Point();
+			Point top = new Point();
 			int max = 0;
 			for (int p = 0; p < _D.getPlayer().getNb(); p++)
 			{
@@ -137,8 +137,8 @@ namespace Diplomatie
 				{
 
 					max = _Influence[pos.X, pos.Y, p];
-					t.X = p;
-					t.Y = 1;
+					top.X = p;
+					top.Y = 1;
 				}
 
 				else if (max != 0)
@@ -147,14 +147,14 @@ namespace Diplomatie
 					{
 						if (p != owner)
 						{
-							t.X = p;
+							top.X = p;
 						}
-						t.Y = t.Y + 1;
+						top.Y = top.Y + 1;
 					}
 				}
 
 			}
-			return t;
+			return top;
 		}
 
 		override internal int getInfluence(Point pos, int player)
