@@ -45,7 +45,7 @@ namespace Diplomatie {
                     break;
                 case 3:
                     generateLake(1);
-                    // Uses the next larger count for each size (i2 for size 3, i1 for sizes 2 and
+                    // Uses the next larger count for each type (i2 for type 3, i1 for types 2 and
                     // 1).
                     generateDeco(3, i2, 0);
                     generateDeco(2, i1, 1);
