@@ -212,7 +212,7 @@ namespace Diplomatie
                     }
                     // A ground 0 tile gets action 2 with 1 when it is next to any resource or on
                     // the owner's border.
-                    if (M.getGround(NewPos) == 0)
+                    if (M.getGround(NewPos) == Ground.Sea)
                     {
                         if (M.getNearResource(NewPos, 1) != 0
                             || M.getNearResource(NewPos, 2) != 0

@@ -333,7 +333,7 @@ namespace Diplomatie
             }
             if (action == 0)
             {
-                if (getMap().getGround(pos) == 0)
+                if (getMap().getGround(pos) == Ground.Sea)
                 {
                     return false;
                 }
@@ -370,7 +370,7 @@ namespace Diplomatie
                 {
                     return false;
                 }
-                if (getMap().getGround(pos) != 0)
+                if (getMap().getGround(pos) != Ground.Sea)
                 {
                     return false;
                 }
