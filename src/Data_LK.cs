@@ -33,10 +33,10 @@ namespace Diplomatie
                     // Action 2 with type 1 is tested instead when the selection is 14.
                     Point price = getPrice(us, pos, 0, getSelect().Y);
                     bool ok = isPosOk(us, pos, 0, getSelect().Y);
-                    if (getSelect().Y == 14)
+                    if (getSelect().Y == (int)EButtonBar.terraform)
                     {
-                        price = getPrice(us, pos, 2, 1);
-                        ok = isPosOk(us, pos, 2, 1);
+                        price = getPrice(us, pos, (int)EBuild.terraform, (int)EResource.land);
+                        ok = isPosOk(us, pos, (int)EBuild.terraform, (int)EResource.land);
                     }
                     // 1 means allowed and affordable, 2 means allowed but short of the resource,
                     // and 3 means not allowed. 0 means in a menu, or not in this placement mode.
@@ -186,8 +186,8 @@ namespace Diplomatie
             // draw is made in one place.
             if (!_G.getNetwork().isClient())
             {
-                int num = getRandom().Next(getMap().getDirNb());
-                Point newPos = getMap().getNeighbor(pos, num);
+                int dir = getRandom().Next(getMap().getDirNb());
+                Point newPos = getMap().getNeighbor(pos, dir);
                 getMap().setGround(newPos, 1);
                 getMap().setDeco(newPos, 1);
             }
@@ -311,10 +311,10 @@ namespace Diplomatie
                 {
                     if (getMap().getDeco(newPos) == 1 + 4 * level)
                     {
-                        int player2 = getMap().getOwner(newPos);
-                        if (player2 != -1)
+                        int owner = getMap().getOwner(newPos);
+                        if (owner != -1)
                         {
-                            getPlayer().addDeco(player2, add, level);
+                            getPlayer().addDeco(owner, add, level);
                         }
                     }
                 }
@@ -333,7 +333,7 @@ namespace Diplomatie
             }
             if (action == 0)
             {
-                if (getMap().getGround(pos) == 0)
+                if (getMap().getGround(pos) == Ground.Sea)
                 {
                     return false;
                 }
@@ -370,7 +370,7 @@ namespace Diplomatie
                 {
                     return false;
                 }
-                if (getMap().getGround(pos) != 0)
+                if (getMap().getGround(pos) != Ground.Sea)
                 {
                     return false;
                 }

@@ -93,7 +93,6 @@ namespace Diplomatie
         }
         private void drawTempBuilding()
         {
-            int player = _G.getNetwork().getUs();
             Vector2 caseSize = _D.getCaseSize();
             Point select = _D.getSelect();
             Rectangle zone = _G.getGameArea();
@@ -184,8 +183,8 @@ namespace Diplomatie
             Point casePos;
             Vector2 realCase;
             // Pixels per case come from the map width alone and are used for both axes.
-            float size = (float)(miniSize) / (float)s.X;
-            float half = size / 16;
+            float size = (float)miniSize / s.X;
+            float caseScale = size / 16;
             setRectangle(_Pixel);
             // Huts are marked only while a menu is open.
             if (_G.getMenu().inMenu())
@@ -196,17 +195,16 @@ namespace Diplomatie
                     {
                         casePos = new Point(x, y);
                         int deco = _D.getMap().getDeco(casePos);
-                        int oldOwner = _D.getMap().getOwner(casePos);
+                        int owner = _D.getMap().getOwner(casePos);
                         if (deco == (int)EDeco.HUT)
                         {
-                            casePos = new Point(x, y);
                             // A black square at twice the scale, shifted half a case up and left,
                             // is drawn first so the owner colour drawn over it keeps a dark frame.
-                            realCase = new Vector2(startPos.X + ((float)(x) - 0.5f) * size, startPos.Y + ((float)(y) - 0.5f) * size);
-                            draw(_Pixel, realCase, Color.Black, half * 2);
-                            realCase = new Vector2(startPos.X + ((float)(x)) * size, startPos.Y + ((float)(y)) * size);
-                            Color key = getPlayerColor(oldOwner);
-                            draw(_Pixel, realCase, key, half);
+                            realCase = new Vector2(startPos.X + (x - 0.5f) * size, startPos.Y + (y - 0.5f) * size);
+                            draw(_Pixel, realCase, Color.Black, caseScale * 2);
+                            realCase = new Vector2(startPos.X + x * size, startPos.Y + y * size);
+                            Color key = getPlayerColor(owner);
+                            draw(_Pixel, realCase, key, caseScale);
                         }
                     }
                 }
@@ -221,12 +219,12 @@ namespace Diplomatie
                 // An X of -1 means the direction leads off the map.
                 if (neighbor.X != -1)
                 {
-                    drawKingdomgBorder(screenPos, pos, i, neighbor);
+                    drawKingdomBorder(screenPos, pos, i, neighbor);
                     drawBuildingBorder(screenPos, pos, i, neighbor);
                 }
             }
         }
-        void drawKingdomgBorder(Vector2 screenPos, Point pos, int dir, Point neighbor)
+        void drawKingdomBorder(Vector2 screenPos, Point pos, int dir, Point neighbor)
         {
             Map m = _D.getMap();
             int owner = m.getOwner(pos);
@@ -256,27 +254,27 @@ namespace Diplomatie
         }
         void drawBuildingBorder(Vector2 screenPos, Point pos, int dir, Point neighbor)
         {
-            int build = _D.getCursorType();
-            Point select = _D.getCursorCase();
+            int cursorType = _D.getCursorType();
+            Point cursorCase = _D.getCursorCase();
             // Outlines the area around the cursor case for cursor types 1 and 2. It also does so
             // when both the selection and the cursor are on the map and the cursor case holds a
             // hut or a higher deco.
-            if (build == 1 || build == 2 || (_D.getMap().inBorder(_D.getSelect()) && _D.getMap().inBorder(select) && _D.getMap().getDeco(select) >= (int)EDeco.HUT))
+            if (cursorType == 1 || cursorType == 2 || (_D.getMap().inBorder(_D.getSelect()) && _D.getMap().inBorder(cursorCase) && _D.getMap().getDeco(cursorCase) >= (int)EDeco.HUT))
             {
-                int action = _D.getMap().getDeco(select);
+                int build = _D.getMap().getDeco(cursorCase);
                 // A building picked from the bar takes the place of whatever stands on the case.
                 if (_D.getSelect().X == -2)
-                    action = _D.getSelect().Y;
-                // Radius of the outline. 0 outlines the case alone, gatherers use 1, and an action
-                // divisible by 4 uses action / 4 + 1, so 8 gives 3.
+                    build = _D.getSelect().Y;
+                // Radius of the outline. 0 outlines the case alone, gatherers use 1, and a build
+                // divisible by 4 uses build / 4 + 1, so 8 gives 3.
                 int size = 0;
-                if (action == (int)EAction.gatherer1 || action == (int)EAction.gatherer2 || action == (int)EAction.gatherer3)
+                if (build == (int)EAction.gatherer1 || build == (int)EAction.gatherer2 || build == (int)EAction.gatherer3)
                     size = 1;
-                if (action % 4 == 0)
-                    size = action / 4 + 1;
+                if (build % 4 == 0)
+                    size = build / 4 + 1;
                 // An edge belongs to the outline when this case is one step outside the radius and
                 // its neighbour is just inside.
-                if (_D.getMap().getDistance(pos, select) == size + 1 && _D.getMap().getDistance(neighbor, select) == size)
+                if (_D.getMap().getDistance(pos, cursorCase) == size + 1 && _D.getMap().getDistance(neighbor, cursorCase) == size)
                 {
                     draw(_Border[dir], screenPos, Color.Black, _G.getZoom());
                 }
@@ -392,8 +390,8 @@ namespace Diplomatie
 
                 // The AI sheet is 9 frames in one row, three per level, and the first frame of the
                 // current level is shown.
-                int num = _D.getAILevel() * 3;
-                setRectangle(_AI, num, 0, 9, 1);
+                int frame = _D.getAILevel() * 3;
+                setRectangle(_AI, frame, 0, 9, 1);
                 draw(_AI, new Vector2(175, 492), Color.White, 0.6f);
 
                 for (int i = 0; i < 3; i++)
@@ -438,7 +436,6 @@ namespace Diplomatie
                 Point casePos = _D.getCursorCase();
                 if(_D.getMap().inBorder(casePos))
                 {
-                    int player = _D.getMap().getOwner(casePos);  
                     build = _D.getMap().getDeco(casePos);
                     drawHelp(build, casePos);
                 }
@@ -591,7 +588,6 @@ namespace Diplomatie
         protected override void drawPageScore()
         {
             base.drawPageScore();
-            int player = _G.getNetwork().getUs();
 
             Vector2 startPos;
             string s;

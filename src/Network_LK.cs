@@ -30,7 +30,6 @@ namespace Diplomatie
 
         protected override void readMap(NetIncomingMessage msg)
         {
-            _D.getMap();
             Point size = new Point(msg.ReadInt32(),msg.ReadInt32());
             // Each cell carries three Int32 values, followed by one Int32 for the player count
             long remainingBits = (long)msg.LengthBits - (long)msg.Position;
@@ -60,8 +59,8 @@ namespace Diplomatie
 
         internal override void sendInteract(int player, Point pos, int action, int kind)
         {
-            int player2 = _D.getMap().getOwner(pos);
-            int treaty = _D.getPlayer().getTreaty(player2, player);
+            int owner = _D.getMap().getOwner(pos);
+            int treaty = _D.getPlayer().getTreaty(owner, player);
             if (isServer() || (isClient() && (action == 3 && treaty==2 || action!=3 && treaty > 0)))
             {
                 if (!_G.getMenu().inMenu())
