@@ -37,7 +37,8 @@ namespace Diplomatie
 
     enum EBorder { select = 0 }
 
-    enum EHut { cottage = 0 }
+    /// <summary>The 4x1 panel of _HUD that the help page draws behind each section.</summary>
+    enum EHut { panel = 0 }
 
     /// <summary>Little Kingdom's texts in Content/Language/text0, after the shared ones.</summary>
     enum EText
@@ -50,7 +51,7 @@ namespace Diplomatie
         help_hut21 = 134, help_hut22 = 135, help_hut31 = 136, help_hut32 = 137,
         help_hut41 = 138, help_hut42 = 139, help_hut51 = 140, help_hut52 = 141,
         // Three texts a build type (title, two lines), from type 0 to 17.
-        cottage_info = 142
+        build_info = 142
     }
 
     /// <summary>The game kind of a classic map.</summary>

@@ -505,7 +505,7 @@ namespace Diplomatie
             Point startPos = new Point(150,475);
             // Every building has three consecutive texts from cottage_info + build * 3: a title,
             // then the two lines drawn below.
-            draw(_G.getText().getText((int)EText.cottage_info + build*3), new Vector2(startPos.X - 10, startPos.Y), Color.White, 0.5f);
+            draw(_G.getText().getText((int)EText.build_info + build*3), new Vector2(startPos.X - 10, startPos.Y), Color.White, 0.5f);
             setRectangle(_Deco, build % 4, build / 4, 4, 5);
             draw(_Deco, new Vector2(startPos.X+10, startPos.Y+25), Color.White, 0.5f);
             int us = _G.getNetwork().getUs();
@@ -523,7 +523,7 @@ namespace Diplomatie
             draw("" + price.Y, new Vector2(startPos.X + 20, startPos.Y + 95), c, 0.5f);
             for (int i = 1; i < 3; i++)
             {
-                s = _G.getText().getText((int)EText.cottage_info + build*3 + i);
+                s = _G.getText().getText((int)EText.build_info + build*3 + i);
                 draw(s, new Vector2(startPos.X + 100, startPos.Y + 25*i), Color.White, 0.5f);
             }
         }
@@ -560,26 +560,26 @@ namespace Diplomatie
             // Four identical sections sit 140 pixels apart, each with a cottage icon at double
             // scale, a title and two lines.
             Vector2 startPos = new Vector2(100,25);
-            setRectangle(_HUD[(int)EHut.cottage], 0, 0, 1, 2);
-            draw(_HUD[(int)EHut.cottage], startPos, Color.White, 2);
+            setRectangle(_HUD[(int)EHut.panel], 0, 0, 1, 2);
+            draw(_HUD[(int)EHut.panel], startPos, Color.White, 2);
             draw(txt.getText((int)EText.help_hut1), new Vector2(startPos.X + 125,startPos.Y + 5), Color.Black, 1);
             draw(txt.getText((int)EText.help_hut21), new Vector2(startPos.X + 25, startPos.Y + 45), Color.Black, 0.5f);
             draw(txt.getText((int)EText.help_hut22), new Vector2(startPos.X + 25, startPos.Y + 65), Color.Black, 0.5f);
 
             startPos = new Vector2(100, 165);
-            draw(_HUD[(int)EHut.cottage], startPos, Color.White, 2);
+            draw(_HUD[(int)EHut.panel], startPos, Color.White, 2);
             draw(txt.getText((int)EText.help_hut2), new Vector2(startPos.X + 125, startPos.Y + 5), Color.Black, 1);
             draw(txt.getText((int)EText.help_hut31), new Vector2(startPos.X + 25, startPos.Y + 45), Color.Black, 0.5f);
             draw(txt.getText((int)EText.help_hut32), new Vector2(startPos.X + 25, startPos.Y + 65), Color.Black, 0.5f);
 
             startPos = new Vector2(100, 305);
-            draw(_HUD[(int)EHut.cottage], startPos, Color.White, 2);
+            draw(_HUD[(int)EHut.panel], startPos, Color.White, 2);
             draw(txt.getText((int)EText.help_hut3), new Vector2(startPos.X + 125, startPos.Y + 5), Color.Black, 1);
             draw(txt.getText((int)EText.help_hut41), new Vector2(startPos.X + 25, startPos.Y + 45), Color.Black, 0.5f);
             draw(txt.getText((int)EText.help_hut42), new Vector2(startPos.X + 25, startPos.Y + 65), Color.Black, 0.5f);
 
             startPos = new Vector2(100, 445);
-            draw(_HUD[(int)EHut.cottage], startPos, Color.White, 2);
+            draw(_HUD[(int)EHut.panel], startPos, Color.White, 2);
             draw(txt.getText((int)EText.help_hut4), new Vector2(startPos.X + 125, startPos.Y + 5), Color.Black, 1);
             draw(txt.getText((int)EText.help_hut51), new Vector2(startPos.X + 25, startPos.Y + 45), Color.Black, 0.5f);
             draw(txt.getText((int)EText.help_hut52), new Vector2(startPos.X + 25, startPos.Y + 65), Color.Black, 0.5f);
