@@ -44,7 +44,7 @@ namespace Diplomatie
         public override void newTurn()
         {
             // One counter per owner index, so any owner stored on a tile must be below getMax().
-            int[] Nb = new int[_D.getPlayer().getMax()];
+            int[] groundNb = new int[_D.getPlayer().getMax()];
             for (int i = 0; i < getSize().X; i++)
             {
                 for (int j = 0; j < getSize().Y; j++)
@@ -54,7 +54,7 @@ namespace Diplomatie
                     _Moved[i, j] = 0;
                     if (getOwner(pos) != -1)
                     {
-                        Nb[getOwner(pos)]++;
+                        groundNb[getOwner(pos)]++;
                     }
                     // Spawning runs after this tile was counted, so its count reflects the owner
                     // before spawning.
@@ -62,7 +62,7 @@ namespace Diplomatie
 
                 }
             }
-            _D.getPlayer().setGroundNb(Nb);
+            _D.getPlayer().setGroundNb(groundNb);
         }
 
         void spawn(Point pos)
@@ -100,13 +100,13 @@ namespace Diplomatie
 
         bool spawnPoint(Point pos)
         {
-            Point Pos;
+            Point neighbor;
             for (int i = 0; i < _DirectionNb; i++)
             {
-                Pos = getNeighbor(pos, i);
+                neighbor = getNeighbor(pos, i);
                 // Off-grid neighbours report X == -1; in game kind 0, a ground-0 neighbour also
                 // counts.
-                if (Pos.X == -1 || (_D.getGameKind() == 0 && getGround(Pos) == 0))
+                if (neighbor.X == -1 || (_D.getGameKind() == 0 && getGround(neighbor) == 0))
                 {
                     return true;
                 }
@@ -172,45 +172,45 @@ namespace Diplomatie
 
         internal override void move(Point from, Point to)
         {
-            int Ground = getGround(to);
-            if (Ground == 1 && from != to && inBorder(to) && areNeighbor(from, to))
+            int ground = getGround(to);
+            if (ground == 1 && from != to && inBorder(to) && areNeighbor(from, to))
             {
                 // Units that arrived this turn cannot move again, so only getUnit minus getMoved
                 // leaves.
                 int moved = getMoved(from);
-                int ownTo = getOwner(from);
-                int ownFrom = getOwner(to);
-                int nbTo = getUnit(from) - moved;
-                int numFrom = getUnit(to);
+                int ownFrom = getOwner(from);
+                int ownTo = getOwner(to);
+                int nbFrom = getUnit(from) - moved;
+                int nbTo = getUnit(to);
 
                 // Same owner: the movable units that fit under five transfer and count as moved at
                 // the destination.
-                if (ownTo == ownFrom)
+                if (ownFrom == ownTo)
                 {
-                    if (nbTo + numFrom > 5)
+                    if (nbFrom + nbTo > 5)
                     {
-                        nbTo = 5 - numFrom;
+                        nbFrom = 5 - nbTo;
                     }
-                    addUnit(from, -nbTo, true);
-                    addUnit(to, nbTo, true);
+                    addUnit(from, -nbFrom, true);
+                    addUnit(to, nbFrom, true);
                 }
-                else if (ownFrom != 25 || ownTo == 24)
+                else if (ownTo != 25 || ownFrom == 24)
                 {
                     // Reached when attacking, except against a tile of owner 25, which only owner
                     // 24 may attack.
-                    addUnit(from, -nbTo, true);
+                    addUnit(from, -nbFrom, true);
 
                     // 4 attackers against 2 defenders leave 2 on the tile and take it; on a tie
                     // both sides are wiped and the owner stays.
-                    if (nbTo > numFrom)
+                    if (nbFrom > nbTo)
                     {
-                        addUnit(to, -numFrom, true);
-                        addUnit(to, nbTo - numFrom, true);
-                        setOwner(to, ownTo);
+                        addUnit(to, -nbTo, true);
+                        addUnit(to, nbFrom - nbTo, true);
+                        setOwner(to, ownFrom);
                     }
                     else
                     {
-                        addUnit(to, -nbTo, true);
+                        addUnit(to, -nbFrom, true);
                     }
                 }
             }
