@@ -14,7 +14,7 @@ namespace Diplomatie
         }
         public override void launch()
         {
-            Point Pos = _D.getMap().getSize();
+            Point size = _D.getMap().getSize();
 
             //Trade
             for (int P = 0; P < _D.getPlayer().getNb(); P++)
@@ -29,7 +29,7 @@ namespace Diplomatie
 
             // The number of random tiles tried grows with the square of the map width, e.g. width
             // 50 gives 2500 / 100 = 25 tries; widths below 10 give none.
-            for (int i = Pos.X * Pos.X / 100; i > 0; i--)
+            for (int i = size.X * size.X / 100; i > 0; i--)
             {
                 launchBuildIA();
             }
@@ -41,26 +41,26 @@ namespace Diplomatie
             // never offered.
             for (int i = 0; i < 3; i++)
             {
-                int n = _D.getPlayer().getResource(player,i);
-                int o = _D.getPlayer().getResource(player,(i+1));
+                int amount = _D.getPlayer().getResource(player,i);
+                int amountSup = _D.getPlayer().getResource(player,(i+1));
 
                 // Trade only when stock exceeds ten times the next resource; the amount is tiered
                 // by stock, e.g. 30000 gives 1000. Otherwise the trade is reset to 0.
-                if (n > o * 10)
+                if (amount > amountSup * 10)
                 {
-                    if(n > 100000)
+                    if(amount > 100000)
                     {
                         _D.getPlayer().setTrade(player,i,10000);
                     }
-                    else if (n > 25000)
+                    else if (amount > 25000)
                     {
                         _D.getPlayer().setTrade(player, i, 1000);
                     }
-                    else if (n > 5000)
+                    else if (amount > 5000)
                     {
                         _D.getPlayer().setTrade(player, i, 100);
                     }
-                    else if (n > 750)
+                    else if (amount > 750)
                     {
                         _D.getPlayer().setTrade(player, i, 10);
                     }
@@ -83,11 +83,11 @@ namespace Diplomatie
             Random Rand = _D.getRandom();
             Map Map = _D.getMap();
             Player P = _D.getPlayer();
-            Point pos = Map.getSize();
+            Point size = Map.getSize();
 
             // One random tile per call; tiles with no owner or with a playing owner are left
             // alone.
-            Point Pos = new Point(Rand.Next(pos.X),Rand.Next(pos.Y));
+            Point Pos = new Point(Rand.Next(size.X),Rand.Next(size.Y));
             int Owner = _D.getMap().getOwner(Pos);
             bool Inf = _D.getMap().isOnlyInfluence(Pos);
 
