@@ -25,15 +25,15 @@ namespace Diplomatie{
 
 
 		private void checkInGameClick(){
-			int turn = _D.getHero();
+			int hero = _D.getHero();
 			if(check("A", true, true)) {
 				Point cursorCase = _D.getCursorCase();
 				if(_D.getMap().inBorder(cursorCase)){
 					Point select = _D.getSelect();
 					// Building mode: select.Y is the decoration id chosen on page 11.
 					if(select.X == -2){
-						if(_D.isConstructionOk(turn, cursorCase, select.Y)){
-							bool build = _D.createBuilding(turn, cursorCase, select.Y);
+						if(_D.isConstructionOk(hero, cursorCase, select.Y)){
+							bool build = _D.createBuilding(hero, cursorCase, select.Y);
 							// Tutorial dialogs are set only when createBuilding reports success,
 							// in the call order shown.
 							if(build) {
@@ -59,11 +59,11 @@ namespace Diplomatie{
 						int owner = _D.getMap().getOwner(cursorCase);
 						// An own case opens page 12 for trade and a foreign case opens page 13 for
 						// treaties. Unowned cases do nothing.
-						if(owner == turn){
+						if(owner == hero){
 							_G.getMenu().setPage(12);
 							_D.setSelect(cursorCase);
 							_G.getText().setDialog(10);
-						}else if(owner != -1 && owner != turn){
+						}else if(owner != -1 && owner != hero){
 							_G.getMenu().setPage(13);
 							_D.setSelect(cursorCase);
 							_G.getText().setDialog(15);
@@ -82,10 +82,10 @@ namespace Diplomatie{
 					Point cursorCase = _D.getCursorCase();
 					if(_D.getMap().inBorder(cursorCase)){
 						int owner = _D.getMap().getOwner(cursorCase);
-						if(turn == owner){
+						if(hero == owner){
 							int deco = _D.getMap().getDeco(cursorCase);
 							// Only decorations 4 and up count as removable buildings.
-							if(deco >= 4) _D.deleteBuilding(cursorCase, turn, deco);
+							if(deco >= 4) _D.deleteBuilding(cursorCase, hero, deco);
 						}
 					}
 				}

@@ -30,7 +30,7 @@ namespace Diplomatie{
 		}
 
 		private void checkInGamePress(){
-			int turn = _D.getHero();
+			int hero = _D.getHero();
 			if(check("A", true, true)) {
 				Point cursorCase = _D.getCursorCase();
 				if(_D.getMap().inBorder(cursorCase)){
@@ -41,7 +41,7 @@ namespace Diplomatie{
 					// the selection clears.
 					if(select.X == -2){
 						Point targetPos = _D.getCursorCase();
-						_D.useCard(turn, select.Y, targetPos);
+						_D.useCard(hero, select.Y, targetPos);
 						_D.setSelect(new Point(-1,-1));
 					}else if(select.X > -1){
 						Point newPos = _D.getCursorCase();
