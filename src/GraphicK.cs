@@ -83,13 +83,13 @@ namespace Diplomatie{
 		setRectangle(_Icon, i + 1, 0, 8, 8);
 		Vector2 pos = new Vector2(10 + 125 * i, 1);
 		draw(_Icon, pos, Color.White, 0.6f);
-		int val = _D.getPlayer().getResource(hero, i);
-		int val2 = _D.getPlayer().getGathered(hero, i, true);
-		draw("" + val, new Vector2(pos.X + 60, pos.Y), Color.White, 0.5f);  
+		int amount = _D.getPlayer().getResource(hero, i);
+		int gathered = _D.getPlayer().getGathered(hero, i, true);
+		draw("" + amount, new Vector2(pos.X + 60, pos.Y), Color.White, 0.5f);  
 		// A gain of zero or more gets a black "+"; a negative one keeps its own minus sign and
 		// turns red.
-		if (val2 >= 0) draw("+" + val2, new Vector2(pos.X + 25, pos.Y + 3), Color.Black, 0.35f);     
-		else draw("" + val2, new Vector2(pos.X + 25, pos.Y + 3), Color.Red, 0.35f );     
+		if (gathered >= 0) draw("+" + gathered, new Vector2(pos.X + 25, pos.Y + 3), Color.Black, 0.35f);     
+		else draw("" + gathered, new Vector2(pos.X + 25, pos.Y + 3), Color.Red, 0.35f );     
 	    }
 	    // draw trade rate
 	    int v = _D.getPlayer().getTradeRate(hero);
@@ -139,14 +139,14 @@ namespace Diplomatie{
 	    Map map = _D.getMap();
 	    Vector2 CaseSize = _D.getCaseSize();
 	    Rectangle gameArea = _G.getGameArea();
-	    Point s = _G.getWindow().getStartCase();
-	    Point e = _G.getWindow().getEndCase();
+	    Point startCase = _G.getWindow().getStartCase();
+	    Point endCase = _G.getWindow().getEndCase();
 	    Vector2 Start = _G.getWindow().getStart();
 	    Vector2 screenPos = new Vector2();
 	    Point casePos;
 	    // Only the cases inside the visible window are visited.
-	    for (int j = s.Y; j < e.Y; j++){
-		for (int i = s.X; i < e.X; i++){
+	    for (int j = startCase.Y; j < endCase.Y; j++){
+		for (int i = startCase.X; i < endCase.X; i++){
 		    casePos = new Point(i, j);
 		    if (_D.getMap().inBorder(casePos)){
 			Vector2 lShift = new Vector2();
@@ -483,29 +483,29 @@ namespace Diplomatie{
         /// Color of one chart pixel: the column picks a turn and the row picks whose share of the
         /// stacked power covers it.
         /// </summary>
-        Color getHistoryColor(int time_, int power_){
+        Color getHistoryColor(int time, int power){
 	    int maxTime = (int)_G.getTime();
 	    float lScale;
-	    if (maxTime == 0) time_ = 0;
+	    if (maxTime == 0) time = 0;
 	    else{
 		// Column to time is x * maxTime / 800. With maxTime 400, lScale is 2 and column 600 reads
 		// turn 300. With maxTime 0, every column reads turn 0.
 		lScale = (800.0f / (float)maxTime);
-		time_ = (int)((float)time_ / lScale);
+		time = (int)((float)time / lScale);
 	    }
 	    int total = 0;
 	    for (int i = 0; i < 26; i++){
-		total += _D.getPlayer().getHistory(i, time_);
+		total += _D.getPlayer().getHistory(i, time);
 	    }
 	    // Shares are stretched to fill the 200 rows, with slot 0 at the top.
 	    float scale = 200.0f / (float)total;
 	    total = 0;
 	    int owner = 0;
 	    for (int i = 0; i < 26; i++){
-		int lVal = _D.getPlayer().getHistory(i, time_);
+		int lVal = _D.getPlayer().getHistory(i, time);
 		// A row lying exactly on a boundary goes to the later slot, since owner is overwritten.
 		// Rows matching no band fall back to slot 0.
-		if (power_ >= (float)(total) * scale && power_ <= (float)(total + lVal) * scale){
+		if (power >= (float)(total) * scale && power <= (float)(total + lVal) * scale){
 		    owner = i;
 		}
 		total += lVal;
