@@ -27,7 +27,7 @@ namespace Diplomatie{
 			//FIND Requiered values
 			Map map=_D.getMap();
 			Vector2 caseSize = _D.getCaseSize();
-			Rectangle size = _G.getGameArea();
+			Rectangle gameArea = _G.getGameArea();
 			Point startCase = _G.getWindow().getStartCase(); 
 			Point endCase = _G.getWindow().getEndCase();
 			Vector2 windowStart = _G.getWindow().getStart();
@@ -47,7 +47,7 @@ namespace Diplomatie{
 							}
 							// Example: game area at X 100, case 64 wide, j 3, window scrolled 50,
 							// odd row: 100 + 192 - 50 = 242.
-							screenPos = new Vector2(size.X + j * caseSize.X - windowStart.X + dec.X, size.Y + i * caseSize.Y - windowStart.Y);
+							screenPos = new Vector2(gameArea.X + j * caseSize.X - windowStart.X + dec.X, gameArea.Y + i * caseSize.Y - windowStart.Y);
 							if(map.inBorder(pos)){
 								setRectangle(_Ground[0]);
 								drawUnit(screenPos, pos);
@@ -114,10 +114,10 @@ namespace Diplomatie{
 				// hand of 20 slots is drawn in two rows of 10.
 				if(selectPos.X != -2){
 					for(int i = 0; i < 20; ++i) {
-						int num = _D.getPlayer().getCard(_D.getHero(), i);
-						if(num != -1){
+						int card = _D.getPlayer().getCard(_D.getHero(), i);
+						if(card != -1){
 							// The card sheet is 5 by 5, so card 7 is column 2, row 1.
-							setRectangle(_Picture[2], num % 5, num / 5, 5, 5);
+							setRectangle(_Picture[2], card % 5, card / 5, 5, 5);
 							// This grid must match UIS.checkInterfacePress. Slot 13 is drawn at
 							// (285, 545).
 							draw(_Picture[2], new Vector2(150 + 45 * (i % 10), 485 + 60 * (i / 10)), Color.White, 0.45f);
@@ -125,9 +125,9 @@ namespace Diplomatie{
 					}
 				}else{
 					// The selected card is drawn alone at double scale.
-					int num = _D.getPlayer().getCard(_D.getHero(), selectPos.Y);
-					if(num != -1){
-						setRectangle(_Picture[2], num % 5, num / 5, 5, 5);
+					int card = _D.getPlayer().getCard(_D.getHero(), selectPos.Y);
+					if(card != -1){
+						setRectangle(_Picture[2], card % 5, card / 5, 5, 5);
 						draw(_Picture[2], new Vector2(150, 485), Color.White, 0.9f);
 					}
 				}
