@@ -215,14 +215,14 @@ namespace Diplomatie
         /// </summary>
         public override int getGathered(int num, int type, bool trade)
         {
-            int ress_u = 0;
+            int result = 0;
             if (0==type)
             {
-                ress_u = _Deco[num, type] + 10*getDecoNb(num, 17);
+                result = _Deco[num, type] + 10*getDecoNb(num, 17);
             }//if coin
             else
             {
-                ress_u = _Deco[num, type];
+                result = _Deco[num, type];
             }//if not Coin
             if (trade)
             {
@@ -230,14 +230,14 @@ namespace Diplomatie
                 // the conversion would not run.
                 if (3 != type && 0 != _Trade[num, type] && getResource(num, type) > _Trade[num, type] * getTradeRate(num))
                 {
-                    ress_u -= _Trade[num, type] * getTradeRate(num);
+                    result -= _Trade[num, type] * getTradeRate(num);
                 }//if spending on this ressource
                 if (0 != type && 0 != _Trade[num, type - 1] && getResource(num, type - 1) > _Trade[num, type - 1] * getTradeRate(num))
                 {
-                    ress_u += _Trade[num, type - 1];
+                    result += _Trade[num, type - 1];
                 }//if receving on this ressource
             }//if consideration of trade
-            return (ress_u);
+            return (result);
         }//method
         internal int getGatherStat(int num, int ress)
         {
@@ -273,12 +273,12 @@ namespace Diplomatie
         internal override int getBribeRate(int num)
         {
             // Same curve as getTradeRate, driven by slot 10.
-            int trade = 100 / (getDecoNb(num, 10)+1);
-            if (2>trade)
+            int bribeRate = 100 / (getDecoNb(num, 10)+1);
+            if (2>bribeRate)
             {
-                trade = 2;
+                bribeRate = 2;
             }//if under min trade
-            return (trade);
+            return (bribeRate);
         }//method
         internal override int getTreatyPrice(int num, int treaty, int ress)
         {
