@@ -123,8 +123,7 @@ namespace Diplomatie
             // Mana is paid and the card slot cleared to -1 only when the spell changed the board.
             if (action)
             {
-                int nb = getCardMana(spell);
-                getPlayer().useMana(hero, nb);
+                getPlayer().useMana(hero, getCardMana(spell));
                 getPlayer().setCard(hero, num, -1);
             }
 

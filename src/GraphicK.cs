@@ -62,11 +62,10 @@ namespace Diplomatie{
         /// </summary>
         private void drawEndStatistic(Vector2 pos, int player, int type, int ress){
 	    int value = _D.getPlayer().getValue(player, ress, type)  * _D.getResourceScale(ress);
-	    string temp = "" + value;
 	    float lScale = 0.5f;
 	    if (value > 10000) lScale = 0.4f;
 	    if (value > 100000) lScale = 0.3f;
-	    draw(temp, pos, Color.Black, lScale);
+	    draw("" + value, pos, Color.Black, lScale);
 	}
 	//
 	// manage interface

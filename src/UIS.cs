@@ -40,12 +40,10 @@ namespace Diplomatie{
 					// Card mode: the clicked case receives the card in hand slot select.Y, then
 					// the selection clears.
 					if(select.X == -2){
-						Point targetPos = _D.getCursorCase();
-						_D.useCard(hero, select.Y, targetPos);
+						_D.useCard(hero, select.Y, _D.getCursorCase());
 						_D.setSelect(new Point(-1,-1));
 					}else if(select.X > -1){
-						Point newPos = _D.getCursorCase();
-						_D.getMap().move(select, newPos);
+						_D.getMap().move(select, _D.getCursorCase());
 						_D.setSelect(new Point(-1,-1));
 					}else{
 						// Only cases with unmoved soldiers can be selected.
