@@ -14,7 +14,7 @@ namespace Diplomatie
 			setMap(new MapK(_G,this));
 			setGenerator(new GeneratorK(_G,this));
 			setAI(new AIK(_G,this));
-			setPlayer((Player)new PlayerK(_G,this));
+			setPlayer(new PlayerK(_G,this));
 		}
 		
 		public override int getBuildingCost()
