@@ -29,15 +29,15 @@ namespace Diplomatie
 			//construction : 0=no 1 = yes 2=need ress 3= notvalid
 			if(!_G.getMenu().inMenu())
 			{
-				Point P = _G.getUI().getCursor();
-				Point P2 =  getCursorCase();
+				Point cursor = _G.getUI().getCursor();
+				Point casePos =  getCursorCase();
 				int hero = getHero();
 				int sel =getSelect().Y;
-				if(getSelect().X==-2 && _G.inGameArea(P)&& getMap().inBorder(P2))
+				if(getSelect().X==-2 && _G.inGameArea(cursor)&& getMap().inBorder(casePos))
 				{
 					// X is the amount and Y the resource index, as built by getCost.
 					Point cost = getCost(hero, sel);
-					if(isConstructionOk(hero,new Point(P2.X,P2.Y),getSelect().Y))
+					if(isConstructionOk(hero,new Point(casePos.X,casePos.Y),getSelect().Y))
 					{
 						if(getPlayer().getResource(hero,cost.Y) >= cost.X)
 							return 1;
