@@ -85,19 +85,19 @@ namespace Diplomatie{
 		/// Example: influence {3, 5, 5} with owner 1 gives (2, 2).
 		/// </summary>
 		private Point getNewOwner(Point pos, int owner){
-			Point land = new Point();
+			Point newOwner = new Point();
 			int maxVal=0;
 			for(int c=0; c<_D.getPlayer().getNb(); ++c){
 				if(_Influence[pos.X, pos.Y, c] > maxVal){
 					maxVal = _Influence[pos.X, pos.Y, c];
-					land.X = c;
-					land.Y = 1;
+					newOwner.X = c;
+					newOwner.Y = 1;
 				}else if(maxVal != 0 && maxVal == _Influence[pos.X, pos.Y, c]){
-					if(c != owner) land.X = c;
-					land.Y = land.Y +1;
+					if(c != owner) newOwner.X = c;
+					newOwner.Y = newOwner.Y +1;
 				}
 			}
-			return land;
+			return newOwner;
 		}
 
 		internal override int getInfluence(Point pos, int player){
