@@ -168,12 +168,12 @@ namespace Diplomatie{
 		Point neighbor = _D.getMap().getNeighbor(pos, dir);
 		// X == -1 means the neighbor lies off the map, so that edge gets no border.
 		if (neighbor.X != -1){
-		    drawKingdomgBorder(screenPos, pos, dir, neighbor);
+		    drawKingdomBorder(screenPos, pos, dir, neighbor);
 		    drawBuildingBorder(screenPos, pos, dir, neighbor);
 		}
 	    }
 	}
-	private void drawKingdomgBorder(Vector2 screenPos, Point pos, int dir, Point neighbor){
+	private void drawKingdomBorder(Vector2 screenPos, Point pos, int dir, Point neighbor){
 	    Map map = _D.getMap();
 	    int owner = map.getOwner(pos);
 	    // Only owned cases draw edges. An edge appears wherever the neighbor has another owner,
