@@ -445,7 +445,7 @@ namespace Diplomatie
         {
             int player = _G.getNetwork().getUs();
             int owner = _D.getMap().getOwner(casePos);      
-            // Howes show nearby resources. Owned cases show diplomacy for another owner or trade
+            // Gatherers show nearby resources. Owned cases show diplomacy for another owner or trade
             // for our own, and unowned cases show nothing.
             if (build == (int)EAction.gatherer1 || build == (int)EAction.gatherer2 || build == (int)EAction.gatherer3)
             {
@@ -503,7 +503,7 @@ namespace Diplomatie
         {
             string s;
             Point startPos = new Point(150,475);
-            // Every building has three consecutive texts from cottage_info + build * 3: a title,
+            // Every building has three consecutive texts from build_info + build * 3: a title,
             // then the two lines drawn below.
             draw(_G.getText().getText((int)EText.build_info + build*3), new Vector2(startPos.X - 10, startPos.Y), Color.White, 0.5f);
             setRectangle(_Deco, build % 4, build / 4, 4, 5);
@@ -512,7 +512,7 @@ namespace Diplomatie
             Point pos = _D.getCursorCase();
             // price.X is the resource index and price.Y the amount.
             Point price = _D.getPrice(us, pos, (int)EBuild.build, build);
-            // The price button shows the knights cost for murder instead.
+            // The terraform type shows the price of the terraform action instead.
             if (build == (int)EButtonBar.terraform)
                 price = _D.getPrice(us, new Point(), (int)EBuild.terraform,(int)EResource.land);
             Color c = Color.Black;
@@ -557,7 +557,7 @@ namespace Diplomatie
         {
             Text txt = _G.getText();
 
-            // Four identical sections sit 140 pixels apart, each with a cottage icon at double
+            // Four identical sections sit 140 pixels apart, each with a panel at double
             // scale, a title and two lines.
             Vector2 startPos = new Vector2(100,25);
             setRectangle(_HUD[(int)EHut.panel], 0, 0, 1, 2);
