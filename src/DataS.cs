@@ -232,11 +232,8 @@ namespace Diplomatie
 
         protected override bool addPlayer(int player)
         {
-            Point size = getMap().getSize();
-            Random Ran = getRandom();
             int nb = 0;
-            Point pos = new Point();
-            pos = getRandomPos(false, false);
+            Point pos = getRandomPos(false, false);
             // Gives up after 500 redraws and reports failure.
             while (!getMap().isFree(pos, false, false) && nb < 500)
             {

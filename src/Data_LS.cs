@@ -503,11 +503,8 @@ namespace Diplomatie
 
         protected override bool addPlayer(int player)
         {
-            Point size = getMap().getSize();
-            Random random = getRandom();
             int count = 0;
-            Point pos = new Point();
-            pos = getRandomPos(false, false, true);
+            Point pos = getRandomPos(false, false, true);
             // Only an unowned size-1 city (deco 4) is accepted as a start. The search stops after
             // 500 tries, and reaching exactly 500 is what reports failure.
             while ((getMap().getOwner(pos) != -1 || getMap().getDeco(pos) != 4) && count < 500)
